@@ -1,0 +1,500 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Advertisements;
+
+/// <summary>
+/// Player controller: firing, pickups, win/lose checks and the pauses that offer a refill.
+/// Per-frame state lives in this instance; the enemy list and target index are static and shared.
+/// </summary>
+public class J5 : MonoBehaviour
+{
+  //gameplay variables
+  //a list of all enemys
+  private static List<GameObject> enemys = new List<GameObject>();
+
+  //log of the current target
+  private static int currentTarget = 0;
+
+private	int ammo = 1000;//starting ammo
+private	int ammoMax = 5000;//max ammo
+private	float bSpeed = 3;//the speed of bullets
+private	Vector3 defaultCamRot = new Vector3(0,0,0);
+private	float fSpeed = 5;//the speed of firing
+private	int health = 400;//strating health, when it hits 0 the game is over
+private	int healthMax = 1000;//max health
+private	int missleAmmo = 8;//starting missle ammo
+private	int missleAmmoMax = 100;//max missile ammo
+private	string state = "idle";//statemachine: idle,run,Jump
+private	bool airborne = false;//grounded or not
+
+private	float vertRotate;//dirty fix for extra vertical camera rotation
+private	bool rotationOverride; // used to stop the rotation when the actor is having their flight controls changed
+
+  public GameObject[] AdsResult;
+  //gameplay objects
+  public GameObject bullet;//bullet prefab
+  public GameObject explosion;//destruction effect prefab
+  public GameObject missle;//missle prefab
+  private float nextFireTime;
+  public GameObject failedpanel;
+  private bool victory;
+
+  private float fireRate = 0f;
+  //health Stuff
+  public Texture2D healthBar;
+
+  //OTHER//
+  public static float bulletscount;
+  public Text remainingbullets;
+  public static float missilecount;
+  public Text remainingmissile;
+  
+	public Image healthimage;
+	public GameObject adPannel;
+  public GameObject ammoadpanel;
+  public GameObject missileadpanel;
+  public GameObject controls;
+  /// <summary>
+  /// One-shot flags for the health, ammo and missile offers. Each offer can show once, and the
+  /// matching WatchAd handler sets the flag again.
+  /// </summary>
+  bool h,b,m;
+  private AudioSource[] allAudioSources;
+	//*************************************
+	void Start()
+	{
+		//prestart
+		health = 400;//set health to default
+		ammo = 1000;//set ammo to default
+		missleAmmo = 6;
+		h = true;
+		b = true;
+		m = true;
+		ControlFreak2.CFScreen.lockCursor = true;//lock cursor
+		GameObject.Find("particleJetpackPrefab").GetComponent<Renderer>().enabled = false;	//make sure all flames are hiden at the start			
+	}		
+
+	//*************************************
+	void Update()
+	{
+		// Order matters. The lose check runs first and can destroy this object, and the clamps run
+		// after firing and before the HUD reads the values.
+		WinCondition();
+		Stomp();
+		FirePulseRifle();
+		FireHomingMissles();
+		ShowJetPackFlames();
+		
+		
+		SelectTarget();//manual targeting for targeting system
+		// Clamps any overshoot from this frame. A missile volley at 1 leaves -1, which is set back
+		// to 0 here.
+		RestrictValues(ref ammo, ammoMax);//keeps ammo within bounds
+		RestrictValues(ref missleAmmo, missleAmmoMax);//keeps ammo within bounds
+		RestrictValues(ref health, healthMax);//keeps health within bounds
+		
+		if(ControlFreak2.CF2Input.GetKeyDown(KeyCode.Escape) && Cam.gameState == "mainMenu")
+			
+		{
+			Application.Quit();	
+		}
+	
+		
+		if(ammo >= 0)
+		{	
+			// The HUD shows ammo minus the static bulletscount.
+			remainingbullets.text = (ammo - bulletscount).ToString();
+		}
+		if(ammo == bulletscount)
+		{
+		}
+		
+		if(missleAmmo >= 0)
+		{	
+			remainingmissile.text = (missleAmmo - missilecount).ToString();
+		}
+		if(missleAmmo == missilecount)
+		{
+		}
+			
+		// This maps 200 health to a full bar. At 50 health the fill is 0.25, which pauses play and
+		// shows the offer.
+		healthimage.fillAmount = (float)(0.005 * health);
+		if (healthimage.fillAmount <= 0.25 && h == true){
+		    // Pauses play until ok() sets timeScale back to 1.
+		    Time.timeScale = 0;
+			adPannel.SetActive(true);
+			h = false;
+		}
+	    if (ammo <= 10 && b == true){
+		    Time.timeScale = 0;
+			ammoadpanel.SetActive(true);
+			b = false;
+		}
+        if (missleAmmo <= 4 && m == true){
+		    Time.timeScale = 0;
+			missileadpanel.SetActive(true);
+			m = false;
+		}
+	}
+		void WinCondition()
+	{
+		// This runs every frame, so gameState is rewritten each frame to gameOver, victory or
+		// play.
+		if(health < 1)//YOU LOSE
+		{
+			Cam.gameState= "gameOver";
+			DestroyJ3();
+
+
+
+
+			// Destroy only takes effect at the end of the frame, so this line still runs after
+			// DestroyJ3.
+			ControlFreak2.CFScreen.lockCursor = false; // release cursor so player can use menu
+		}
+		else if(GameObject.Find("eyeBot") == null && GameObject.Find("SentryGun") == null)//if W dissapears
+		{
+			Cam.gameState = "victory";
+			ControlFreak2.CFScreen.lockCursor = false;
+		}
+		else
+		{
+			Cam.gameState = "play";
+		}
+		if(Cam.gameState == "victory" && state == "run")//if game is won then turn idle
+		{
+			state = "idle";
+		}
+	}
+
+
+	//*************************************
+	void DestroyJ3()//died
+	{
+		// Everything in this method runs before the object is removed at the end of the frame.
+		Instantiate(explosion, transform.position, transform.rotation);//instantiate detrution prefab
+		failedpanel.SetActive(true);
+		StopAllAudio();
+		Cam.gameState = "gameOver";
+		controls.SetActive(false);
+		Destroy(gameObject);//remove self.destroyed
+		
+
+	}
+
+
+	//*************************************
+	public int GetAmmo()
+	{
+		return ammo;
+	}
+	//*************************************
+	public static int GetCurrentTarget()
+	{
+		return currentTarget;
+	}
+	//*************************************
+	
+		//*************************************
+	public static List<GameObject> GetEnemyList()
+	{
+		return enemys;
+	}
+	//*************************************
+	public int GetHealth()
+	{
+		return health;
+	}
+	//*************************************
+	public int GetMissleAmmo()
+	{
+		return missleAmmo;
+	}
+
+	
+	//***********************************
+	void FireHomingMissles()
+	{
+		if(enemys.Count > 0)
+		{
+			if(ControlFreak2.CF2Input.GetMouseButtonDown(1))//to assist with testing on non-joystick based devices
+			{
+				// This fires only when currentTarget indexes the shared list and the target is
+				// closer than 15 units.
+				if(Vector3.Distance(transform.position, enemys[currentTarget].transform.position) < 15)//if target is within firing range
+				{	
+					// The check is for more than 0, but each volley costs 2.
+					if(missleAmmo > 0)
+					{
+						missleAmmo -= 2;	//subtract 2 ammo as two missiles were fired
+						GameObject tMissle = Instantiate(missle, GameObject.Find("missleSpawnL").transform.position, GameObject.Find("missleSpawnL").transform.rotation);
+						GameObject tMissleR = Instantiate(missle, GameObject.Find("missleSpawnR").transform.position, GameObject.Find("missleSpawnR").transform.rotation);
+						tMissle.GetComponent<Missle>().SetTarget(enemys[currentTarget]);
+						tMissleR.GetComponent<Missle>().SetTarget(enemys[currentTarget]);
+					}
+				}
+			}
+		}
+	}
+
+	//***********************************
+	void FirePulseRifle()
+	{
+		if(ControlFreak2.CF2Input.GetMouseButtonDown(0))
+		{
+		}
+		
+		if(ControlFreak2.CF2Input.GetMouseButton(0))//to assist with testing on non-joystick based devices
+		{
+			if(state == "idle")
+			{
+			}
+
+				
+				
+			// The timer grows by 10 per second, so a shot fires after about 0.1 s of holding at
+			// any frame rate, giving close to 10 shots per second.
+			fireRate += 1* (Time.deltaTime * 10);//increment as a frame based event
+			
+			if(fireRate > 1 && ammo > 0)//if the fire rate timeer is over 1 and is not out of ammo
+			{
+				// Ammo is spent even when no enemy exists and no bullet is spawned.
+				ammo --;	//subtract 1 ammo as a bullet was fired
+				if(enemys.Count > 0)
+				{
+					GameObject tBullet = Instantiate(bullet, GameObject.Find("j3BulletSpawn").transform.position, GameObject.Find("j3BulletSpawn").transform.rotation);					
+					tBullet.tag = "bullet";
+					// A bullet gets homing only if the target is within 15 units and its
+					// lookAtMesh is being rendered by some camera. Otherwise it flies from the
+					// spawn rotation.
+					if(Vector3.Distance(transform.position, enemys[currentTarget].transform.position) < 15 && enemys[currentTarget].transform.Find("lookAtMesh").GetComponent<Renderer>().isVisible) //if target is within firing range
+						{
+							tBullet.GetComponent<playerBullet>().SetTarget(enemys[currentTarget]);
+						}
+				}
+				fireRate = 0;//reset the timer
+			}
+		}
+		else if(!ControlFreak2.CF2Input.GetMouseButtonDown(0))
+		{
+		}
+			
+	}
+
+	//*************************************
+	void OnCollisionEnter(Collision other)
+	{
+		if(other.gameObject.tag == "ground")//if grounded
+		{
+			airborne = false;
+			if(state == "run" && GetComponent<AudioSource>().isPlaying == false)
+			{
+				GetComponent<AudioSource>().Play();	
+			}
+		}
+	}
+
+	//*************************************
+	void OnTriggerEnter (Collider other)//if a power up or an enemy bullet is touched
+	{
+		// These are separate ifs, so each tag is handled on its own. Pickups lower the
+		// PowerUpMaker counters, and clamping happens later in Update.
+		if(other.tag == "powerUpHealth")
+		{
+			PowerUpMaker.healthQue --;	//subtract from que			
+			transform.Find("j3EnemyLookPoint").GetComponent<AudioSource>().Play();//play redtected sound				
+			health += 50;//add to health
+		}		
+		if(other.tag == "powerUpAmmo")
+		{
+			PowerUpMaker.ammoQue --;	//subtract from que			
+			transform.Find("j3EnemyLookPoint").GetComponent<AudioSource>().Play();//play redtected sound				
+			ammo += 100;//add to ammo
+
+		}
+		if(other.tag == "powerUpMissle")
+		{
+			PowerUpMaker.jetPackQue --;	//subtract from que			
+			transform.Find("j3EnemyLookPoint").GetComponent<AudioSource>().Play();//play redtected sound				
+			missleAmmo += 4;//add to ammo
+		}
+		if(other.tag == "bulletEnemy")
+		{
+			
+			// Each enemy bullet trigger costs exactly 1 health.
+			health --;
+		}
+	}
+	
+
+	//***********************************
+	void RestrictValues(ref int newValue, int newLimit)
+	{
+		if(newValue > newLimit)
+		{
+			newValue = newLimit;
+		}
+		else if(newValue < 0)
+		{
+			newValue = 0;
+		}
+	}
+
+	//*************************************
+	void SelectTarget()
+	{
+		// j3 manual target selector
+		if(ControlFreak2.CF2Input.GetKeyDown(KeyCode.F))
+		{
+			currentTarget += 1;
+			// Wraps the index back to 0 past the last enemy. With an empty list it stays at 0.
+			if(currentTarget > enemys.Count - 1)
+			{
+				currentTarget = 0;
+			}
+		}
+		
+	}
+
+
+
+	//*************************************
+	public static void SetCurrentTarget(int newTarget)
+	{
+		// Clamps the index into the range 0 to enemys.Count, inclusive.
+		currentTarget = newTarget;
+		if(currentTarget < 0)
+		{
+			currentTarget = 0;
+		}
+		else if(currentTarget > enemys.Count)
+		{
+			currentTarget = enemys.Count;
+		}
+    }
+	
+	void ShowJetPackFlames()
+	{
+		// These objects are looked up by name every frame, so all four must exist in the scene.
+		if(airborne)
+		{
+			GameObject.Find("particleJetpackPrefab").GetComponent<Renderer>().enabled = true;				
+			GameObject.Find("particleJetpack2").GetComponent<Renderer>().enabled = true;	
+			GameObject.Find("particleJetpackSmoke2").GetComponent<Renderer>().enabled = true;
+			GameObject.Find("particleJetpackSmoke").GetComponent<Renderer>().enabled = true;
+
+		}
+		else if(!airborne)
+		{
+			GameObject.Find("particleJetpackPrefab").GetComponent<Renderer>().enabled = false;				
+			GameObject.Find("particleJetpack2").GetComponent<Renderer>().enabled = false;
+			GameObject.Find("particleJetpackSmoke2").GetComponent<Renderer>().enabled = false;
+			GameObject.Find("particleJetpackSmoke").GetComponent<Renderer>().enabled = false;
+			
+		}
+		 
+	}
+	
+	void Sound()
+	{
+		
+		if (ControlFreak2.CF2Input.GetMouseButtonDown(0)) {
+			
+			GameObject.Find("AlienPulseRifle").GetComponent<AudioSource>().Play();
+			
+		} else if (ControlFreak2.CF2Input.GetMouseButtonUp(0)) {
+			
+			GameObject.Find("AlienPulseRifle").GetComponent<AudioSource>().Stop();
+			
+		}
+		
+	}
+
+	//*************************************
+	void Stomp()
+	{	
+		//rpg style walking noise	
+		if(ControlFreak2.CF2Input.GetKeyDown(KeyCode.W) || ControlFreak2.CF2Input.GetKeyDown(KeyCode.S) || ControlFreak2.CF2Input.GetKeyDown(KeyCode.A) || ControlFreak2.CF2Input.GetKeyDown(KeyCode.D))//start walk audio
+		{
+			GetComponent<AudioSource>().Play();//play audio in intervals so it is not a constant noise	
+		}
+		else if(ControlFreak2.CF2Input.GetKeyUp(KeyCode.W) || ControlFreak2.CF2Input.GetKeyUp(KeyCode.S) || ControlFreak2.CF2Input.GetKeyUp(KeyCode.A) || ControlFreak2.CF2Input.GetKeyUp(KeyCode.D))//stop walk aidio
+		{
+			GetComponent<AudioSource>().Stop();	
+		}
+		else if(airborne)
+		{
+			GetComponent<AudioSource>().Stop();	//if airborne then walk audio is stoped. Retanability on lower powered machines
+		}
+		
+
+	}
+
+	//*************************************
+	public void WatchAdforHealth()
+    {
+		// With no network, AdsResult[0] is shown. Otherwise the reward is given and AdsResult[2]
+		// is shown.
+		if (Application.internetReachability == NetworkReachability.NotReachable) {
+	   
+// Turning the object off and then on makes OnEnable run again even if it was already active.
+AdsResult[0].SetActive(false);
+AdsResult[0].SetActive(true);
+		} else {
+			// Sets the health offer flag again, so the offer can show once more.
+			health = health + 150;
+			h = true;
+	AdsResult[2].SetActive(false);
+    AdsResult[2].SetActive(true);
+		}
+	}
+		//*************************************
+	public void WatchAdForBullets()
+	{
+		   if (Application.internetReachability == NetworkReachability.NotReachable) {
+	   
+AdsResult[0].SetActive(false);
+AdsResult[0].SetActive(true);
+		} else {
+			ammo = ammo + 150;
+			b = true; 
+	AdsResult[2].SetActive(false);
+    AdsResult[2].SetActive(true);
+		}
+	}
+		//*************************************
+	public void WatchAdForMissiles()
+	{
+		 if (Application.internetReachability == NetworkReachability.NotReachable) {
+	   
+AdsResult[0].SetActive(false);
+AdsResult[0].SetActive(true);
+		} else {
+			missleAmmo = missleAmmo + 6;
+			print(missleAmmo);
+			m = true;	AdsResult[2].SetActive(false);
+    AdsResult[2].SetActive(true);
+		}
+	}
+	/// <summary>
+	/// Resumes play after any of the refill pauses.
+	/// </summary>
+	public void ok(){       Time.timeScale = 1;
+}
+
+public void StopAllAudio()
+    {
+        // FindObjectsOfType returns only active objects, so inactive sources are not stopped.
+        allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+ 
+        foreach (AudioSource audioS in allAudioSources)
+        {
+            audioS.Stop();
+        }
+    }
+
+}
