@@ -1,0 +1,46 @@
+// Stand-in for the StartApp SDK (not its code). No ad network is reachable here: an ad loads at
+// once, a shown one is used up until loaded again, each ad or splash shown prints a line, and
+// onBackPressed shows a loaded ad and answers true, else false.
+using UnityEngine;
+
+namespace StartApp
+{
+    public static class StartAppWrapper
+    {
+        static bool loaded;
+        static SplashConfig splash = new SplashConfig();
+
+        public static void init() { }
+
+        public static void loadAd() => loaded = true;
+
+        public static bool showAd()
+        {
+            if (!loaded) return false;
+            loaded = false;
+            Debug.Log("StartApp ad shown");
+            return true;
+        }
+
+        public static bool onBackPressed(string gameObjectName) => showAd();
+
+        public static void showSplash(SplashConfig config) => splash = config;
+
+        public static void showSplash() => Debug.Log($"StartApp splash shown: {splash.appName}, {splash.theme}, {splash.orientation}");
+
+        public class SplashConfig
+        {
+            public enum Theme { BLAZE }
+            public enum Orientation { LANDSCAPE }
+
+            internal Theme theme;
+            internal Orientation orientation;
+            internal string appName, logo;
+
+            public SplashConfig setTheme(Theme value) { theme = value; return this; }
+            public SplashConfig setAppName(string value) { appName = value; return this; }
+            public SplashConfig setLogo(string value) { logo = value; return this; }
+            public SplashConfig setOrientation(Orientation value) { orientation = value; return this; }
+        }
+    }
+}
