@@ -51,8 +51,8 @@ public class J4 : MonoBehaviour{
 	private bool b = true;
 	private bool m = true;
 	private AudioSource[] allAudioSources;
-	private static int currentTarget = 0;
-	private static List<GameObject> enemys = new List<GameObject>();
+	private static int currentTarget { get { return J3.GetCurrentTarget(); } set { J3.SetCurrentTarget(value); } }
+	private static List<GameObject> enemys = J3.GetEnemyList();
 
 	// Use this for initialization
 	void Start() { 

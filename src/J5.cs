@@ -7,16 +7,16 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Player controller: firing, pickups, win/lose checks and the pauses that offer a refill.
-/// Per-frame state lives in this instance; the enemy list and target index are static and shared.
+/// Per-frame state lives in this instance; the enemy list and target index are J3's, shared with the enemies.
 /// </summary>
 public class J5 : MonoBehaviour
 {
   //gameplay variables
   //a list of all enemys
-  private static List<GameObject> enemys = new List<GameObject>();
+  private static List<GameObject> enemys = J3.GetEnemyList();
 
   //log of the current target
-  private static int currentTarget = 0;
+  private static int currentTarget { get { return J3.GetCurrentTarget(); } set { J3.SetCurrentTarget(value); } }
 
 private	int ammo = 1000;//starting ammo
 private	int ammoMax = 5000;//max ammo

@@ -6,17 +6,17 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Player controller with the same flow as J5. The static enemy list and target index belong to
-/// this class alone.
+/// Player controller with the same flow as J5. The enemy list and target index are J3's, which
+/// the enemies fill.
 /// </summary>
 public class J6 : MonoBehaviour
 {
   //gameplay variables
   //a list of all enemys
-  private static List<GameObject> enemys = new List<GameObject>();
+  private static List<GameObject> enemys = J3.GetEnemyList();
 
   //log of the current target
-  private static int currentTarget = 0;
+  private static int currentTarget { get { return J3.GetCurrentTarget(); } set { J3.SetCurrentTarget(value); } }
 
 private	int ammo = 1000;//starting ammo
 private	int ammoMax = 5000;//max ammo

@@ -224,6 +224,7 @@ public class J3 : MonoBehaviour{
 			missleAmmo = missleAmmo + 4;
 		}
 		if (other.tag == "bulletEnemy") {
+			health = health - 1;
 		}
 	}
 

@@ -26,7 +26,7 @@ namespace StartApp
 
         public static void showSplash(SplashConfig config) => splash = config;
 
-        public static void showSplash() => Debug.Log($"StartApp splash shown: {splash.appName}, {splash.theme}, {splash.orientation}");
+        public static void showSplash() => Debug.Log($"StartApp splash shown: {splash.theme} {splash.orientation}");
 
         public class SplashConfig
         {
@@ -35,11 +35,10 @@ namespace StartApp
 
             internal Theme theme;
             internal Orientation orientation;
-            internal string appName, logo;
 
             public SplashConfig setTheme(Theme value) { theme = value; return this; }
-            public SplashConfig setAppName(string value) { appName = value; return this; }
-            public SplashConfig setLogo(string value) { logo = value; return this; }
+            public SplashConfig setAppName(string value) => this;
+            public SplashConfig setLogo(string value) => this;
             public SplashConfig setOrientation(Orientation value) { orientation = value; return this; }
         }
     }
