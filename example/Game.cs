@@ -15,8 +15,8 @@ public static class Game
     public static void Start()
     {
         EngineHost.RegisterScene(0, MenuScene.Load);
-        EngineHost.RegisterScene(1, MissionScene.Load);
-        EngineHost.RegisterScene(2, MissionScene.Load);
+        EngineHost.RegisterScene(1, MissionScene.Load<J3>);
+        EngineHost.RegisterScene(2, MissionScene.Load<J3>);
         EngineHost.LoadScene(0);
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -8,7 +9,8 @@ public static class MissionScene
     public const int Levels = 3;
     public static readonly Vector3 Spacing = new Vector3(300, 0, 0);
 
-    public static void Load()
+    /// <summary>T is the player robot's controller: J3 in the game, J4, J5 or J6 on the same robot.</summary>
+    public static void Load<T>() where T : MonoBehaviour
     {
         GameObject ui = Obj("UI", tag: "UI");
         GameObject healthBar = Obj("HealthBar", ui.transform);
@@ -62,28 +64,18 @@ public static class MissionScene
 
         game.players = new GameObject[3];
         game.playersCameras = new GameObject[3];
+        var hud = new Dictionary<string, object>
+        {
+            ["healthbar"] = healthBar, ["failedpanel"] = failed, ["controls"] = controls, ["remainingbullets"] = rounds,
+            ["remainingmissile"] = missiles, ["remaininghealth"] = health, ["healthimage"] = healthFill, ["adPannel"] = offers[0],
+            ["ammoadpanel"] = offers[1], ["missileadpanel"] = offers[2], ["AdsResult"] = game.AdsResult,
+        };
         for (int i = 0; i < 3; i++)
         {
-            J3 j3 = PlayerRobot<J3>(prefabs);
-            j3.healthbar = healthBar;
-            j3.failedpanel = failed;
-            j3.controls = controls;
-            j3.remainingbullets = rounds;
-            j3.remainingmissile = missiles;
-            j3.remaininghealth = health;
-            j3.healthimage = healthFill;
-            j3.adPannel = offers[0];
-            j3.ammoadpanel = offers[1];
-            j3.missileadpanel = offers[2];
-            j3.NormalCamera = j3.transform.Find("Main Camera").GetComponent<Camera>();
-            j3.CrosshairImg = Blank;
-            j3.LockOnnn = Blank;
-            j3.Shell = prefabs.Shell;
-            j3.ShellSpawn = j3.transform.Find("ShellSpawn");
-            j3.MissileLoad = j3.transform.Find("MissileLoad").gameObject;
-            j3.gameObject.SetActive(false);
-            game.players[i] = j3.gameObject;
-            game.playersCameras[i] = j3.NormalCamera.gameObject;
+            T player = PlayerRobot<T>(prefabs, hud);
+            player.gameObject.SetActive(false);
+            game.players[i] = player.gameObject;
+            game.playersCameras[i] = player.transform.Find("Main Camera").gameObject;
         }
     }
 
@@ -107,7 +99,7 @@ public static class MissionScene
     }
 
     /// <summary>A player robot named and tagged "J3" with the parts its controller finds, and its camera.</summary>
-    public static T PlayerRobot<T>(Prefabs prefabs) where T : MonoBehaviour
+    public static T PlayerRobot<T>(Prefabs prefabs, Dictionary<string, object> hud) where T : MonoBehaviour
     {
         GameObject robot = Obj("J3", tag: "J3");
         Body(robot, 1.5f);
@@ -118,16 +110,19 @@ public static class MissionScene
         Obj("missleSpawnR", robot.transform, new Vector3(1, 2, 0));
         Add<AudioSource>(Obj("j3EnemyLookPoint", robot.transform, new Vector3(0, 2, 1)));
         Obj("Bullettarget", robot.transform, new Vector3(0, 1, 0));
-        Obj("ShellSpawn", robot.transform, new Vector3(0.5f, 1.5f, 1));
-        Obj("MissileLoad", robot.transform, new Vector3(0, 2, 0));
+        foreach (string flame in new[] { "particleJetpackPrefab", "particleJetpack2", "particleJetpackSmoke2", "particleJetpackSmoke" })
+            Add<Renderer>(Obj(flame, robot.transform, new Vector3(0, 1, -1)));
         GameObject cam = Obj("Main Camera", robot.transform, new Vector3(0, 3, -8), tag: "MainCamera");
-        Add<Camera>(cam);
         Add<RadarSystem>(cam).enabled = false;
+        var parts = new Dictionary<string, object>(hud)
+        {
+            ["bullet"] = prefabs.PlayerBullet, ["missle"] = prefabs.Missile, ["explosion"] = prefabs.Explosion, ["Shell"] = prefabs.Shell,
+            ["ShellSpawn"] = Obj("ShellSpawn", robot.transform, new Vector3(0.5f, 1.5f, 1)).transform,
+            ["MissileLoad"] = Obj("MissileLoad", robot.transform, new Vector3(0, 2, 0)), ["NormalCamera"] = Add<Camera>(cam),
+            ["CrosshairImg"] = Blank, ["LockOnnn"] = Blank,
+        };
         T player = Add<T>(robot);
-        var fields = typeof(T);
-        fields.GetField("bullet").SetValue(player, prefabs.PlayerBullet);
-        fields.GetField("missle").SetValue(player, prefabs.Missile);
-        fields.GetField("explosion").SetValue(player, prefabs.Explosion);
+        foreach (var part in parts) typeof(T).GetField(part.Key)?.SetValue(player, part.Value);
         return player;
     }
 

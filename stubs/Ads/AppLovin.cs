@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class AppLovin
 {
-    static bool preloaded;
+    internal static bool preloaded;
 
     public static void PreloadInterstitial() => preloaded = true;
 

@@ -18,8 +18,8 @@ namespace GoogleMobileAds.Api
 
     public static class MobileAds
     {
-        public static bool initialized;
-        public static void Initialize(string appId) => initialized = true;
+        /// <summary>Nothing to reach here: the ads load when asked.</summary>
+        public static void Initialize(string appId) { }
     }
 
     public class AdRequest

@@ -29,7 +29,7 @@ namespace Heyzap
 
     public static class HZVideoAd
     {
-        static bool available;
+        internal static bool available;
         public static void Fetch() => available = true;
         public static bool IsAvailable() => available;
         public static void Show() => HeyzapAds.Show(ref available, "video");
@@ -37,7 +37,7 @@ namespace Heyzap
 
     public static class HZIncentivizedAd
     {
-        static bool available;
+        internal static bool available;
         public static void Fetch() => available = true;
         public static bool IsAvailable() => available;
         public static void Show() => HeyzapAds.Show(ref available, "incentivized");

@@ -7,7 +7,7 @@ namespace StartApp
 {
     public static class StartAppWrapper
     {
-        static bool loaded;
+        internal static bool loaded;
         static SplashConfig splash = new SplashConfig();
 
         public static void init() { }

@@ -16,7 +16,7 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         const string DefaultPlacement = "video";
-        static readonly HashSet<string> ready = new HashSet<string>();
+        internal static readonly HashSet<string> ready = new HashSet<string>();
 
         public static void Initialize(string gameId)
         {

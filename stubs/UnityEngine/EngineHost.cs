@@ -34,7 +34,7 @@ namespace UnityEngine
         public static List<string> OpenedUrls { get; } = new List<string>();
         public static IEnumerable<GameObject> Objects => scene;
 
-        /// <summary>Clears the scene, the engine's statics and PlayerPrefs (for tests).</summary>
+        /// <summary>Clears the scene, the engine's and ad networks' statics and PlayerPrefs (for tests).</summary>
         public static void Reset()
         {
             scene.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); builders.Clear(); touching.Clear();
@@ -44,6 +44,8 @@ namespace UnityEngine
             Time.timeScale = 1; Time.time = 0; Application.loadedLevel = 0;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             RenderSettings.skybox = null; EventSystems.EventSystem.current.currentSelectedGameObject = null;
+            Advertisements.Advertisement.ready.Clear(); AppLovin.preloaded = StartApp.StartAppWrapper.loaded = false;
+            Heyzap.HZInterstitialAd.available = Heyzap.HZVideoAd.available = Heyzap.HZIncentivizedAd.available = false;
         }
 
         public static void RegisterScene(int buildIndex, Action builder) => builders[buildIndex] = builder;
