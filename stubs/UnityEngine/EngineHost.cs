@@ -34,9 +34,10 @@ namespace UnityEngine
         public static List<string> OpenedUrls { get; } = new List<string>();
         public static IEnumerable<GameObject> Objects => scene;
 
-        /// <summary>Clears the scene, the engine's and ad networks' statics and PlayerPrefs (for tests).</summary>
+        /// <summary>Unloads the scene, then clears the engine's and ad networks' statics and PlayerPrefs (for tests).</summary>
         public static void Reset()
         {
+            foreach (GameObject g in scene.Where(g => g.transform.parent == null).ToList()) Remove(g);
             scene.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); builders.Clear(); touching.Clear();
             held.Clear(); down.Clear(); up.Clear(); Log.Clear(); Errors.Clear(); Drawn.Clear(); OpenedUrls.Clear();
             PlayerPrefs.values.Clear();
