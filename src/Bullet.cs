@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Enemy shot. It flies toward its target at a steady speed, or straight on without one, and is
-/// removed after lifeTime seconds. The hit itself is counted by the player robot's trigger.
+/// A shot. It flies toward its target at a steady speed, or straight on without one, and is
+/// removed after lifeTime seconds. An enemy's hit is counted by the player robot's trigger.
 /// </summary>
 public class Bullet : MonoBehaviour
 {
 	public float speed = 40f;
 	public float lifeTime = 3f;
-	GameObject target;
+	protected GameObject target;
 
 	public void SetTarget(GameObject newTarget)
 	{
@@ -20,7 +20,7 @@ public class Bullet : MonoBehaviour
 		Destroy(gameObject, lifeTime);
 	}
 
-	void Update()
+	protected virtual void Update()
 	{
 		if (target)
 		{

@@ -23,7 +23,7 @@ namespace UnityEngine
         internal static int? pendingScene;
         internal static string clickedButton;
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount;
         /// <summary>Everything Debug.Log and print wrote, oldest first.</summary>
         public static List<string> Log { get; } = new List<string>();
         /// <summary>Exceptions thrown by scripts' messages; the frame went on after each.</summary>

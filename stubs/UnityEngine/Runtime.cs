@@ -18,7 +18,7 @@ namespace UnityEngine
         public static int height = 1080;
     }
 
-    public enum KeyCode { None, A, D, F, R, S, W, Escape, Mouse0, Mouse1, Mouse2 }
+    public enum KeyCode { A, D, F, R, S, W, Escape, Mouse0, Mouse1 }
 
     public static class Input
     {

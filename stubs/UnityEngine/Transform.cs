@@ -39,7 +39,6 @@ namespace UnityEngine
         }
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public Vector3 position
@@ -54,7 +53,7 @@ namespace UnityEngine
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
