@@ -52,7 +52,8 @@ public static class Game
         Behaviour target = UnityEngine.Object.FindObjectsOfType(type).Cast<Behaviour>().FirstOrDefault(b => b.enabled)
             ?? throw new ArgumentException("no active " + call[0]);
         EventSystem.current.currentSelectedGameObject = words.Length > 1 ? GameObject.Find(words[1]) : null;
-        type.GetMethod(call[1], BindingFlags.Instance | BindingFlags.Public).Invoke(target, null);
+        MethodInfo method = type.GetMethod(call[^1], BindingFlags.Instance | BindingFlags.Public) ?? throw new ArgumentException("no button " + words[0]);
+        method.Invoke(target, null);
         EngineHost.Step();
     }
 
@@ -61,10 +62,10 @@ public static class Game
     public static string Status()
     {
         string status = $"scene {Application.loadedLevel} | state {Cam.gameState} | time {Time.timeScale}";
-        foreach (string label in new[] { "Percent", "Score", "Price", "Text", "Rounds", "Missiles", "Health" })
+        foreach (var (label, shown) in new[] { ("Percent", "loading"), ("Score", "score"), ("Price", "price"), ("Text", "select"), ("Rounds", "rounds"), ("Missiles", "missiles"), ("Health", "health") })
         {
             Text text = GameObject.Find(label)?.GetComponent<Text>();
-            if (text != null) status += $" | {label.ToLowerInvariant()} {text.text}";
+            if (text != null) status += $" | {shown} {text.text}";
         }
         return status;
     }
