@@ -70,12 +70,16 @@ public static class MissionScene
             ["remainingmissile"] = missiles, ["remaininghealth"] = health, ["healthimage"] = healthFill, ["adPannel"] = offers[0],
             ["ammoadpanel"] = offers[1], ["missileadpanel"] = offers[2], ["AdsResult"] = game.AdsResult,
         };
+        // Each robot's camera stands apart from it, behind where the loaded level starts it.
+        int.TryParse(PlayerPrefs.GetString("Level"), out int level);
+        Vector3 start = level >= 1 && level <= Levels ? Spacing * (level - 1) : Vector3.zero;
         for (int i = 0; i < 3; i++)
         {
-            T player = PlayerRobot<T>(prefabs, hud);
+            GameObject cam = Obj("Main Camera", position: start + new Vector3(0, 3, -8), active: false, tag: "MainCamera");
+            T player = PlayerRobot<T>(prefabs, hud, cam);
             player.gameObject.SetActive(false);
             game.players[i] = player.gameObject;
-            game.playersCameras[i] = player.transform.Find("Main Camera").gameObject;
+            game.playersCameras[i] = cam;
         }
     }
 
@@ -98,8 +102,8 @@ public static class MissionScene
         }
     }
 
-    /// <summary>A player robot named and tagged "J3" with the parts its controller finds, and its camera.</summary>
-    public static T PlayerRobot<T>(Prefabs prefabs, Dictionary<string, object> hud) where T : MonoBehaviour
+    /// <summary>A player robot named and tagged "J3" with the parts its controller finds, seen by cam.</summary>
+    public static T PlayerRobot<T>(Prefabs prefabs, Dictionary<string, object> hud, GameObject cam) where T : MonoBehaviour
     {
         GameObject robot = Obj("J3", tag: "J3");
         Body(robot, 1.5f);
@@ -112,7 +116,6 @@ public static class MissionScene
         Obj("Bullettarget", robot.transform, new Vector3(0, 1, 0));
         foreach (string flame in new[] { "particleJetpackPrefab", "particleJetpack2", "particleJetpackSmoke2", "particleJetpackSmoke" })
             Add<Renderer>(Obj(flame, robot.transform, new Vector3(0, 1, -1)));
-        GameObject cam = Obj("Main Camera", robot.transform, new Vector3(0, 3, -8), tag: "MainCamera");
         Add<RadarSystem>(cam).enabled = false;
         var parts = new Dictionary<string, object>(hud)
         {

@@ -122,10 +122,9 @@ public class EyeBot : MonoBehaviour
                         {
                             if (this.GetComponent<Renderer>().isVisible == true)
                             {
-                                // Nothing happens here in this class; the cursor is only created
-                                // by IsCurrentTarget when isTarget is already set.
                                 if (hasLockOn == false)
                                 {
+                                    MakeCursor();
                                 }
                             }
                             else

@@ -95,7 +95,7 @@ public class EyeBot1 : MonoBehaviour
                         {
                             if (this.GetComponent<Renderer>().isVisible == true)
                             {
-                                // Unlike EyeBot, this variant creates its own cursor as soon as it
+                                // Like EyeBot, this variant creates its own cursor as soon as it
                                 // becomes the visible current target.
                                 if (hasLockOn == false)
                                 {

@@ -325,12 +325,11 @@ public class EyeBot3 : MonoBehaviour
                 // if it has j3 in its sights it stops and shoots as well long as its a set distance
                 if (theDistance < 30f)
                 {                    
-                    // Without a rotation step the bot fires only if it already faces within 30
-                    // degrees; theRotation is computed but not applied.
                     this.GetComponent<Animator>().enabled = false;
                     this.GetComponent<CharterScript>().enabled = false;
 
                     Quaternion theRotation = Quaternion.LookRotation(this.theTarget.position - base.transform.position);
+                    base.transform.rotation = Quaternion.Slerp(base.transform.rotation, theRotation, Time.deltaTime * 2f);
                     Vector3 vectorToTarget = this.theTarget.position - base.transform.position;
 
                     // There is no line-of-sight or height check here, unlike EyeBot2.

@@ -25,15 +25,16 @@ public class EnemyTests : GameTest
     }
 
     [Theory]
-    [InlineData(typeof(EyeBot), 120f)]
-    [InlineData(typeof(EyeBot1), 120f)]
-    [InlineData(typeof(EyeBot2), 120f)]
-    [InlineData(typeof(EyeBot3), 180f)]
-    public void N1_Drones(Type type, float startYaw)
+    [InlineData(typeof(EyeBot))]
+    [InlineData(typeof(EyeBot1))]
+    [InlineData(typeof(EyeBot2))]
+    [InlineData(typeof(EyeBot3))]
+    public void N1_Drones(Type type)
     {
         GameObject robot = Mission();
         Component drone = Spawn(type, "eyeBot", new Vector3(0, 4, 15), 1);
-        drone.transform.rotation = Quaternion.Euler(0, startYaw, 0);
+        drone.transform.rotation = Quaternion.Euler(0, 120, 0);
+        Assert.True(Aim(drone.transform, robot) > 30);
         Game.Run(3);
         Assert.True(Aim(drone.transform, robot) < 20);
         Assert.True(Count("EnemyBullet(Clone)") > 0);

@@ -96,7 +96,11 @@ public class PlayerTests : GameTest
     {
         Mission();
         Transform sentry = Find("SentryGun").transform, cam = Find("Main Camera").transform;
+        GameObject droneMarker = Named("LockOn(Clone)").Single();
+        Game.Run(2.5f);
+        Assert.True(droneMarker.transform.position == Find("eyeBot").transform.position);
         Key(KeyCode.F);
+        Assert.False(droneMarker);
         GameObject marker = Named("LockOn(Clone)").Single();
         EngineHost.Step();
         float start = Vector3.Distance(marker.transform.position, sentry.position);
