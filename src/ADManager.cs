@@ -362,6 +362,7 @@ public class ADManager : MonoBehaviour {
 				AppLovin.PreloadInterstitial ();
 			} else if(interstitial.IsLoaded()) {
 				interstitial.Show ();
+				shown = true;
 			} else {
 				StartApp.StartAppWrapper.showAd();
 				StartApp.StartAppWrapper.loadAd();

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Heyzap;
 using StartApp;
 using UnityEngine;
@@ -64,8 +65,9 @@ public class AdTests : EngineTest
     }
 
     /// <summary>
-    /// Each step of a handler's order: the networks from that step on are ready and the ones before
-    /// it are used up, and the handler shows that step's ad.
+    /// Each step of a handler's order: with the networks cleared after the manager started (and
+    /// requested the next interstitial), the ones from that step on are readied and the Google
+    /// interstitial used up before its step, and the handler shows that step's ad.
     /// </summary>
     [Theory]
     [InlineData("BackPress", "H=Heyzap interstitial shown|A=AppLovin interstitial shown|S=StartApp ad shown")]
@@ -83,10 +85,9 @@ public class AdTests : EngineTest
         for (int k = 0; k < steps.Length; k++)
         {
             ADManager manager = Manager();
-            Advertisement.Show();
-            HZInterstitialAd.Show();
-            HZVideoAd.Show();
-            StartAppWrapper.showAd();
+            ADManager.ShowInterstitial();
+            EngineHost.Step();
+            EngineHost.Reset();
             string ready = new string(steps.Skip(k).Select(s => s.network).ToArray());
             if (!ready.Contains('G')) ADManager.ShowInterstitial();
             if (ready.Contains('U')) Advertisement.Initialize("game");
@@ -95,6 +96,8 @@ public class AdTests : EngineTest
             if (ready.Contains('S')) StartAppWrapper.loadAd();
             var method = typeof(ADManager).GetMethod(handler);
             Assert.Equal(new[] { steps[k].line }, LinesOf(() => method.Invoke(method.IsStatic ? null : manager, null)));
+            // A Google show marks the interstitial shown, which Update reads to request the next one.
+            if (steps[k].network == 'G') Assert.True((bool)typeof(ADManager).GetField("shown", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
         }
     }
 
@@ -103,6 +106,8 @@ public class AdTests : EngineTest
     {
         ADManager manager = Manager();
         Assert.Equal(new[] { "Unity ad shown: rewardedVideoZone" }, LinesOf(manager.ShowRewardedAd));
+        Assert.Equal(new[] { "Unity ad shown: rewardedVideoZone" }, LinesOf(manager.ShowRewardedAd));
+        EngineHost.Reset();
         Assert.Equal(new[] { "Heyzap incentivized shown" }, LinesOf(manager.ShowRewardedAd));
     }
 

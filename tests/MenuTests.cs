@@ -124,7 +124,9 @@ public class MenuTests : GameTest
         Click("UI_Manager.watchaddd");
         Assert.Equal("100", menu.score.text);
         Assert.True(menu.AdsResult[2].activeSelf);
-        Assert.Equal(1, Shown("Unity ad shown: video"));
+        Click("UI_Manager.watchaddd");
+        Assert.Equal("200", menu.score.text);
+        Assert.Equal(2, Shown("Unity ad shown: video"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the Unity Ads SDK (not its code). No ad network is reachable here: Initialize makes
-// the default and the rewarded placement ready at once, a shown ad is used up until initialised
-// again, and each ad shown prints a line and reports Finished to the caller's callback.
+// the default and the rewarded placement ready at once, and they stay ready after a show, as the SDK
+// caches the next ad by itself; each ad shown prints a line and reports Finished to the caller's
+// callback.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +29,7 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId = DefaultPlacement, ShowOptions options = null)
         {
-            if (!ready.Remove(placementId)) return;
+            if (!ready.Contains(placementId)) return;
             Debug.Log("Unity ad shown: " + placementId);
             options?.resultCallback?.Invoke(ShowResult.Finished);
         }
