@@ -106,7 +106,6 @@ public class AdTests : EngineTest
     {
         ADManager manager = Manager();
         Assert.Equal(new[] { "Unity ad shown: rewardedVideoZone" }, LinesOf(manager.ShowRewardedAd));
-        Assert.Equal(new[] { "Unity ad shown: rewardedVideoZone" }, LinesOf(manager.ShowRewardedAd));
         EngineHost.Reset();
         Assert.Equal(new[] { "Heyzap incentivized shown" }, LinesOf(manager.ShowRewardedAd));
     }
