@@ -20,6 +20,8 @@ public class ADManager : MonoBehaviour {
 	private static InterstitialAd interstitial;
 	private static bool shown;
 	public static bool showInterstitial;
+	// The first manager, which stays across scenes; a later one removes itself.
+	private static ADManager instance;
 
 	private AdView adView;
 	private AudienceNetwork.AdPosition currentAdViewPosition;
@@ -31,6 +33,8 @@ public class ADManager : MonoBehaviour {
 	// Use this for initialization
 	private void Start () {
 		DontDestroyOnLoad (gameObject);
+		if (instance == null)
+			instance = this;
 
         showInterstitial = false;
 
@@ -55,7 +59,7 @@ public class ADManager : MonoBehaviour {
 	void Update(){
          
 
-        if(PlayerPrefs.GetInt ("RemoveAD") == 0 && FindObjectsOfType (typeof(ADManager)).Length > 1)
+        if(PlayerPrefs.GetInt ("RemoveAD") == 0 && FindObjectsOfType (typeof(ADManager)).Length > 1 && instance != this)
 			Destroy (gameObject);
 
 		if(shown){
@@ -78,6 +82,8 @@ public class ADManager : MonoBehaviour {
         string adUnitId = "";
 		#endif
 
+		if (interstitial != null)
+			interstitial.Destroy ();
 		interstitial = new InterstitialAd (adUnitId);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd (request);
@@ -276,7 +282,7 @@ public class ADManager : MonoBehaviour {
 	public void Failed(){
 		if (PlayerPrefs.GetInt ("RemoveAD") == 0) {
 			if (Heyzap.HZInterstitialAd.IsAvailable ()) {
-				Heyzap.HZIncentivizedAd.Show ();
+				Heyzap.HZInterstitialAd.Show ();
 			} else if (Advertisement.IsReady ()) {
 				Advertisement.Show ();
 			} else if (AppLovin.HasPreloadedInterstitial ()) {
@@ -306,7 +312,7 @@ public class ADManager : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("RemoveAD") == 0) {
 
                 if (Heyzap.HZInterstitialAd.IsAvailable ()) {
-				Heyzap.HZIncentivizedAd.Show ();
+				Heyzap.HZInterstitialAd.Show ();
 			} else if (Advertisement.IsReady ()) {
 				Advertisement.Show ();
 			} else if (AppLovin.HasPreloadedInterstitial ()) {
@@ -324,7 +330,7 @@ public class ADManager : MonoBehaviour {
 			if (Advertisement.IsReady ()) {
 				Advertisement.Show ();
 			} else if (Heyzap.HZInterstitialAd.IsAvailable ()) {
-				Heyzap.HZIncentivizedAd.Show ();
+				Heyzap.HZInterstitialAd.Show ();
 			} else if (AppLovin.HasPreloadedInterstitial ()) {
 				AppLovin.ShowInterstitial ();
 				AppLovin.PreloadInterstitial ();
@@ -340,7 +346,7 @@ public class ADManager : MonoBehaviour {
 			if (Advertisement.IsReady ()) {
 				Advertisement.Show ();
 			} else if (Heyzap.HZInterstitialAd.IsAvailable ()) {
-				Heyzap.HZIncentivizedAd.Show ();
+				Heyzap.HZInterstitialAd.Show ();
 			} else if (AppLovin.HasPreloadedInterstitial ()) {
 				AppLovin.ShowInterstitial ();
 				AppLovin.PreloadInterstitial ();
@@ -356,7 +362,7 @@ public class ADManager : MonoBehaviour {
 			if (Advertisement.IsReady ()) {
 				Advertisement.Show ();
 			} else if (Heyzap.HZInterstitialAd.IsAvailable ()) {
-				Heyzap.HZIncentivizedAd.Show ();
+				Heyzap.HZInterstitialAd.Show ();
 			} else if (AppLovin.HasPreloadedInterstitial ()) {
 				AppLovin.ShowInterstitial ();
 				AppLovin.PreloadInterstitial ();
@@ -408,6 +414,7 @@ public class ADManager : MonoBehaviour {
 	//Banner Ad FB
 	public void bannerloadFB()
 	{
+		DestroyBannerFB();
 		// Create the banner view
 		adView = new AdView("YOUR_PLACEMENT_ID", AudienceNetwork.AdSize.BANNER_HEIGHT_50);
 		adView.Register(this.gameObject);

@@ -80,12 +80,7 @@ public class Cam : MonoBehaviour
 	}
 	void LateUpdate()
 	{
-		// CameraMovement only runs in "play", so its menu, gameOver and victory branches are never
-		// reached from here.
-		if (gameState == "play")
-		{
-			CameraMovement();
-		}
+		CameraMovement();
 
 	}
 	void CameraMovement()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Hovering drone that patrols, turns to shoot J3 within 100 units, and adds itself to J3's shared
@@ -148,6 +149,7 @@ public class EyeBot : MonoBehaviour
     void DeleteFromJ3EnemyList()
     {
         J3.GetEnemyList().Remove(this.gameObject);
+        J3.SetCurrentTarget(J3.GetCurrentTarget()); // keeps the current target inside the shorter list
         //optional:
         DestroyCursor();
         inTargetList = false;
@@ -232,11 +234,12 @@ public class EyeBot : MonoBehaviour
     }
 
     /// <summary>
-    /// After this drone leaves, the last non-null entry in the list becomes J3's current target; if
-    /// the list is empty, the target is left unchanged.
+    /// If this drone was J3's current target, the last non-null entry left in the list becomes the
+    /// current target; otherwise the lock stays on the enemy the player had.
     /// </summary>
     void OnBecameInvisible()
     {
+        GameObject locked = J3.GetEnemyList().ElementAtOrDefault(J3.GetCurrentTarget());
         DeleteFromJ3EnemyList();
 
 
@@ -246,6 +249,11 @@ public class EyeBot : MonoBehaviour
             {
                 J3.SetCurrentTarget(i);
             }
+        }
+        // The player's lock stays on the enemy it was on while that enemy is still listed.
+        if (J3.GetEnemyList().Contains(locked))
+        {
+            J3.SetCurrentTarget(J3.GetEnemyList().IndexOf(locked));
         }
     }
 

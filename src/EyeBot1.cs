@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Slower variant of the drone. It only shoots with a clear line to J3 from above within 40 units,
@@ -121,6 +122,7 @@ public class EyeBot1 : MonoBehaviour
     {
         // Also destroys any lock-on cursor, so dropping out of range clears the lock too.
         J3.GetEnemyList().Remove(this.gameObject);
+        J3.SetCurrentTarget(J3.GetCurrentTarget()); // keeps the current target inside the shorter list
         //optional:
         DestroyCursor();
         inTargetList = false;
@@ -204,11 +206,12 @@ public class EyeBot1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the last non-null entry left in the list as J3's current target; if the list is empty,
-    /// nothing changes.
+    /// If this drone was J3's current target, picks the last non-null entry left in the list;
+    /// otherwise the lock stays on the enemy the player had.
     /// </summary>
     void OnBecameInvisible()
     {
+        GameObject locked = J3.GetEnemyList().ElementAtOrDefault(J3.GetCurrentTarget());
         DeleteFromJ3EnemyList();
 
 
@@ -218,6 +221,11 @@ public class EyeBot1 : MonoBehaviour
             {
                 J3.SetCurrentTarget(i);
             }
+        }
+        // The player's lock stays on the enemy it was on while that enemy is still listed.
+        if (J3.GetEnemyList().Contains(locked))
+        {
+            J3.SetCurrentTarget(J3.GetEnemyList().IndexOf(locked));
         }
     }
 
@@ -306,6 +314,14 @@ public class EyeBot1 : MonoBehaviour
                                 state = "patrol";
                             }
                         }
+                        else
+                        {
+                            state = "patrol";
+                        }
+                    }
+                    else
+                    {
+                        state = "patrol";
                     }
                 }
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -186,6 +187,7 @@ public class EyeBot2 : MonoBehaviour
         // The cursor is destroyed here as well, so a bot that leaves the list never keeps an
         // orphaned cursor.
         J3.GetEnemyList().Remove(base.gameObject);
+        J3.SetCurrentTarget(J3.GetCurrentTarget()); // keeps the current target inside the shorter list
         DestroyCursor();
         this.inTargetList = false;
     }
@@ -286,6 +288,7 @@ public class EyeBot2 : MonoBehaviour
     // destroys its cursor
     private void OnBecameInvisible() 
     {
+        GameObject locked = J3.GetEnemyList().ElementAtOrDefault(J3.GetCurrentTarget());
 
         // deletes this bot from the list
         DeleteFromJ3EnemyList();
@@ -294,11 +297,16 @@ public class EyeBot2 : MonoBehaviour
         for (int i = 0; i < J3.GetEnemyList().Count; i++) 
         {
             // Every non-null entry overwrites the current target, so it ends up as the last index
-            // in the list.
+            // in the list unless the lock is kept below.
             if (J3.GetEnemyList()[i] != null) 
             {
                 J3.SetCurrentTarget(i);
             }
+        }
+        // The player's lock stays on the enemy it was on while that enemy is still listed.
+        if (J3.GetEnemyList().Contains(locked))
+        {
+            J3.SetCurrentTarget(J3.GetEnemyList().IndexOf(locked));
         }
     }
 
@@ -412,6 +420,14 @@ public class EyeBot2 : MonoBehaviour
                             prowler.enabled = true;
                         }
                     }
+                    else
+                    {
+                        this.state = "patrol";
+                    }
+                }
+                else
+                {
+                    this.state = "patrol";
                 }
             }
             else 

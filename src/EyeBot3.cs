@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -154,6 +155,7 @@ public class EyeBot3 : MonoBehaviour
     private void DeleteFromJ3EnemyList() 
     {
         J3.GetEnemyList().Remove(base.gameObject);
+        J3.SetCurrentTarget(J3.GetCurrentTarget()); // keeps the current target inside the shorter list
         DestroyCursor();
         this.inTargetList = false;
     }
@@ -244,6 +246,7 @@ public class EyeBot3 : MonoBehaviour
     // destroys its cursor
     private void OnBecameInvisible() 
     {
+        GameObject locked = J3.GetEnemyList().ElementAtOrDefault(J3.GetCurrentTarget());
 
         // deletes this bot from the list
         DeleteFromJ3EnemyList();
@@ -255,6 +258,11 @@ public class EyeBot3 : MonoBehaviour
             {
                 J3.SetCurrentTarget(i);
             }
+        }
+        // The player's lock stays on the enemy it was on while that enemy is still listed.
+        if (J3.GetEnemyList().Contains(locked))
+        {
+            J3.SetCurrentTarget(J3.GetEnemyList().IndexOf(locked));
         }
     }
 

@@ -153,6 +153,7 @@ public class GamePlay : MonoBehaviour
     {
         HealthBar.SetActive(true);
         Time.timeScale = 1;
+        transform.GetComponent<AudioSource>().Play();
         GameObject.FindGameObjectWithTag("UI").transform.GetChild(3).gameObject.SetActive(false);
         Controls.transform.gameObject.SetActive(true);
         Invoke("focus", 0.1f);

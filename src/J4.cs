@@ -51,7 +51,7 @@ public class J4 : MonoBehaviour{
 	private bool b = true;
 	private bool m = true;
 	private AudioSource[] allAudioSources;
-	private static int currentTarget { get { return J3.GetCurrentTarget(); } set { J3.SetCurrentTarget(value); } }
+	private static int currentTarget { get { return J3.currentTarget; } set { J3.currentTarget = value; } }
 	private static List<GameObject> enemys = J3.GetEnemyList();
 
 	// Use this for initialization
@@ -190,10 +190,11 @@ public class J4 : MonoBehaviour{
 
 	public static void SetCurrentTarget(int newTarget){
 		currentTarget = newTarget;
+		if(currentTarget > (enemys.Count - 1)){
+			currentTarget = (enemys.Count - 1);
+		}
 		if(currentTarget < 0){
 			currentTarget = 0;
-		}else if(currentTarget > (enemys.Count)){
-			currentTarget = (enemys.Count);
 		}
 	}
 

@@ -16,7 +16,7 @@ public class J6 : MonoBehaviour
   private static List<GameObject> enemys = J3.GetEnemyList();
 
   //log of the current target
-  private static int currentTarget { get { return J3.GetCurrentTarget(); } set { J3.SetCurrentTarget(value); } }
+  private static int currentTarget { get { return J3.currentTarget; } set { J3.currentTarget = value; } }
 
 private	int ammo = 1000;//starting ammo
 private	int ammoMax = 5000;//max ammo
@@ -348,15 +348,15 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
 	//*************************************
 	public static void SetCurrentTarget(int newTarget)
 	{
-		// Clamps the index into the range 0 to enemys.Count, inclusive.
+		// Clamps the index to the last enemy, and to 0 when the list is empty.
 		currentTarget = newTarget;
+		if(currentTarget > enemys.Count - 1)
+		{
+			currentTarget = enemys.Count - 1;
+		}
 		if(currentTarget < 0)
 		{
 			currentTarget = 0;
-		}
-		else if(currentTarget > enemys.Count)
-		{
-			currentTarget = enemys.Count;
 		}
     }
 	

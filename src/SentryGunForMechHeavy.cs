@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -123,6 +124,7 @@ public class SentryGunForMechHeavy : MonoBehaviour
 	void DeleteFromJ3EnemyList ()
 	{
 		J3.GetEnemyList ().Remove (gameObject);
+		J3.SetCurrentTarget (J3.GetCurrentTarget ()); // keeps the current target inside the shorter list
 		DestroyCursor ();
 
 		inTargetList = false;
@@ -231,16 +233,21 @@ public class SentryGunForMechHeavy : MonoBehaviour
 
 	/// <summary>
 	/// The loop overwrites on every match, so the current target ends up as the last non-null
-	/// entry.
+	/// entry, unless the enemy the player had locked is still listed.
 	/// </summary>
 	void OnBecameInvisible ()
 	{
+		GameObject locked = J3.GetEnemyList ().ElementAtOrDefault (J3.GetCurrentTarget ());
 		DeleteFromJ3EnemyList ();
 
 		for (int i = 0; i < J3.GetEnemyList ().Count; i++) {
 			if (J3.GetEnemyList () [i] != null) {
 				J3.SetCurrentTarget (i);
 			}
+		}
+		// The player's lock stays on the enemy it was on while that enemy is still listed.
+		if (J3.GetEnemyList ().Contains (locked)) {
+			J3.SetCurrentTarget (J3.GetEnemyList ().IndexOf (locked));
 		}
 	}
 

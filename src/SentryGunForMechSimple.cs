@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -83,12 +84,11 @@ public class SentryGunForMechSimple : MonoBehaviour
 				if (dist > 40) {
 					if (inTargetList) {
 						DeleteFromJ3EnemyList ();
-
-						// Leaving the 40-unit range re-enables script and Prowler, which are
-						// disabled whenever the turret engages.
-						script.enabled = true;
-						Prowler.enabled = true;
 					}
+					// Leaving the 40-unit range re-enables script and Prowler, which are
+					// disabled whenever the turret engages, even if it left the list off screen.
+					script.enabled = true;
+					Prowler.enabled = true;
 
 				} else if (dist < 40) {
 					if (!inTargetList) {
@@ -126,6 +126,7 @@ public class SentryGunForMechSimple : MonoBehaviour
 	void DeleteFromJ3EnemyList ()
 	{
 		J3.GetEnemyList ().Remove (gameObject);
+		J3.SetCurrentTarget (J3.GetCurrentTarget ()); // keeps the current target inside the shorter list
 		DestroyCursor ();
 
 		inTargetList = false;
@@ -228,16 +229,22 @@ public class SentryGunForMechSimple : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The current target ends as the last non-null list entry, because each match overwrites it.
+	/// The current target ends as the last non-null list entry, because each match overwrites it,
+	/// unless the enemy the player had locked is still listed.
 	/// </summary>
 	void OnBecameInvisible ()
 	{
+		GameObject locked = J3.GetEnemyList ().ElementAtOrDefault (J3.GetCurrentTarget ());
 		DeleteFromJ3EnemyList ();
 
 		for (int i = 0; i < J3.GetEnemyList ().Count; i++) {
 			if (J3.GetEnemyList () [i] != null) {
 				J3.SetCurrentTarget (i);
 			}
+		}
+		// The player's lock stays on the enemy it was on while that enemy is still listed.
+		if (J3.GetEnemyList ().Contains (locked)) {
+			J3.SetCurrentTarget (J3.GetEnemyList ().IndexOf (locked));
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -137,6 +138,7 @@ public class SentryGuntest : MonoBehaviour
 	private void DeleteFromJ3EnemyList()
 	{
 		J3.GetEnemyList().Remove(gameObject);
+		J3.SetCurrentTarget(J3.GetCurrentTarget()); // keeps the current target inside the shorter list
 		DestroyCursor();
 		inTargetList = false;
 	}
@@ -218,15 +220,20 @@ public class SentryGuntest : MonoBehaviour
 
 	private void OnBecameInvisible()
 	{
+		GameObject locked = J3.GetEnemyList().ElementAtOrDefault(J3.GetCurrentTarget());
 		DeleteFromJ3EnemyList();
-		// Points J3's current target at the last non-null entry. An empty list leaves it
-		// unchanged.
+		// Points J3's current target at the last non-null entry, unless the lock is kept below.
 		for (int i = 0; i < J3.GetEnemyList().Count; i++)
 		{
 			if (J3.GetEnemyList()[i] != null)
 			{
 				J3.SetCurrentTarget(i);
 			}
+		}
+		// The player's lock stays on the enemy it was on while that enemy is still listed.
+		if (J3.GetEnemyList().Contains(locked))
+		{
+			J3.SetCurrentTarget(J3.GetEnemyList().IndexOf(locked));
 		}
 	}
 

@@ -57,7 +57,7 @@ public class J3 : MonoBehaviour{
 	public Transform ShellSpawn;
 	public GameObject MissileLoad;
 	private AudioSource[] allAudioSources;
-	private static int currentTarget = 0;
+	internal static int currentTarget = 0;
 	private static List<GameObject> enemys = new List<GameObject>();
 	public static bool vr = false;
 
@@ -254,10 +254,11 @@ public class J3 : MonoBehaviour{
 
 	public static void SetCurrentTarget(int newTarget){
 		currentTarget = newTarget;
+		if(currentTarget > (enemys.Count - 1)){
+			currentTarget = (enemys.Count - 1);
+		}
 		if(currentTarget < 0){
 			currentTarget = 0;
-		}else if(currentTarget > (enemys.Count)){
-			currentTarget = (enemys.Count);
 		}
 	}
 

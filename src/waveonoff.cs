@@ -27,6 +27,7 @@ public class waveonoff : MonoBehaviour
         if(col.gameObject.name == "PedestrianNode")
         {
             wave.SetActive(true);
+            StopAllCoroutines();
             StartCoroutine(wait());
         }
 

@@ -39,7 +39,7 @@ public class AdTests : EngineTest
         Assert.True(manager && GameObject.Find("level"));
         Add<ADManager>(Obj("ADManager"));
         Run(0.1f);
-        Assert.Empty(Object.FindObjectsOfType(typeof(ADManager)));
+        Assert.Equal(new[] { manager }, Object.FindObjectsOfType(typeof(ADManager)));
     }
 
     [Fact]
@@ -71,11 +71,11 @@ public class AdTests : EngineTest
     /// </summary>
     [Theory]
     [InlineData("BackPress", "H=Heyzap interstitial shown|A=AppLovin interstitial shown|S=StartApp ad shown")]
-    [InlineData("Failed", "H=Heyzap incentivized shown|U=Unity ad shown: video|A=AppLovin interstitial shown|S=StartApp ad shown")]
-    [InlineData("Cleared_VelvoZo", "H=Heyzap incentivized shown|U=Unity ad shown: video|A=AppLovin interstitial shown|S=StartApp ad shown")]
-    [InlineData("Cleared_SoltaNo", "U=Unity ad shown: video|H=Heyzap incentivized shown|A=AppLovin interstitial shown|S=StartApp ad shown")]
-    [InlineData("Paused", "U=Unity ad shown: video|H=Heyzap incentivized shown|A=AppLovin interstitial shown|S=StartApp ad shown")]
-    [InlineData("GameplayAd", "U=Unity ad shown: video|H=Heyzap incentivized shown|A=AppLovin interstitial shown|G=Google interstitial shown|S=StartApp ad shown")]
+    [InlineData("Failed", "H=Heyzap interstitial shown|U=Unity ad shown: video|A=AppLovin interstitial shown|S=StartApp ad shown")]
+    [InlineData("Cleared_VelvoZo", "H=Heyzap interstitial shown|U=Unity ad shown: video|A=AppLovin interstitial shown|S=StartApp ad shown")]
+    [InlineData("Cleared_SoltaNo", "U=Unity ad shown: video|H=Heyzap interstitial shown|A=AppLovin interstitial shown|S=StartApp ad shown")]
+    [InlineData("Paused", "U=Unity ad shown: video|H=Heyzap interstitial shown|A=AppLovin interstitial shown|S=StartApp ad shown")]
+    [InlineData("GameplayAd", "U=Unity ad shown: video|H=Heyzap interstitial shown|A=AppLovin interstitial shown|G=Google interstitial shown|S=StartApp ad shown")]
     [InlineData("UnityAD", "U=Unity ad shown: video")]
     [InlineData("startappad", "S=StartApp ad shown")]
     [InlineData("HeyzAppVideo", "H=Heyzap video shown")]
@@ -91,7 +91,7 @@ public class AdTests : EngineTest
             string ready = new string(steps.Skip(k).Select(s => s.network).ToArray());
             if (!ready.Contains('G')) ADManager.ShowInterstitial();
             if (ready.Contains('U')) Advertisement.Initialize("game");
-            if (ready.Contains('H')) { HeyzapAds.Start("publisher", HeyzapAds.FLAG_NO_OPTIONS); HZIncentivizedAd.Fetch(); HZVideoAd.Fetch(); }
+            if (ready.Contains('H')) { HeyzapAds.Start("publisher", HeyzapAds.FLAG_NO_OPTIONS); HZVideoAd.Fetch(); }
             if (ready.Contains('A')) AppLovin.PreloadInterstitial();
             if (ready.Contains('S')) StartAppWrapper.loadAd();
             var method = typeof(ADManager).GetMethod(handler);
@@ -116,7 +116,7 @@ public class AdTests : EngineTest
         ADManager manager = Manager();
         Assert.Equal(new[] { "Google interstitial shown" }, LinesOf(manager.ShowInterstitialMain));
         Assert.Equal(new[] { "Ad view loaded.", "Audience Network banner TOP shown" }, LinesOf(manager.bannerloadFB));
-        Assert.Equal(new[] { "Audience Network banner TOP shown", "Ad view loaded.", "Audience Network banner TOP shown" }, LinesOf(manager.ShowBannerFB));
+        Assert.Equal(new[] { "Audience Network banner TOP shown", "Audience Network banner disposed", "Ad view loaded.", "Audience Network banner TOP shown" }, LinesOf(manager.ShowBannerFB));
         Assert.Equal(new[] { "Audience Network banner disposed" }, LinesOf(manager.DestroyBannerFB));
         Assert.Empty(LinesOf(manager.DestroyBannerFB));
 

@@ -18,6 +18,25 @@ public class EnemyTests : GameTest
 
     static float Aim(Transform from, GameObject robot) => Vector3.Angle(robot.transform.position - from.position, from.forward);
 
+    /// <summary>
+    /// With two enemies listed ahead of it, the enemy leaves J3's list out of range while it is
+    /// locked, and off screen while the first one is: the lock stays in the list, then on that one.
+    /// </summary>
+    static void LeaveTheList(Component enemy, GameObject robot)
+    {
+        J3.GetEnemyList().InsertRange(0, new[] { Obj("a"), Obj("b") });
+        J3.SetCurrentTarget(2);
+        robot.transform.position = new Vector3(0, 0, -200);
+        EngineHost.Step();
+        Assert.Equal(1, J3.GetCurrentTarget());
+        robot.transform.position = Vector3.zero;
+        EngineHost.Step();
+        J3.SetCurrentTarget(0);
+        EngineHost.SetVisible(enemy.GetComponent<Renderer>(), false);
+        Assert.Equal(0, J3.GetCurrentTarget());
+        J3.GetEnemyList().RemoveRange(0, 2);
+    }
+
     /// <summary>Holds fire until the enemy is gone or the time runs out.</summary>
     static void Shoot(Component enemy, float seconds)
     {
@@ -41,6 +60,18 @@ public class EnemyTests : GameTest
         Assert.True(drone.transform.Find("lookAtMesh/gun").GetComponent<AudioSource>().isPlaying);
         Assert.True(J3.health < 400);
         Assert.Equal(new[] { drone.gameObject }, J3.GetEnemyList());
+        LeaveTheList(drone, robot);
+        EngineHost.SetVisible(drone.GetComponent<Renderer>(), true);
+        if (type == typeof(EyeBot1) || type == typeof(EyeBot2))
+        {
+            // These drones hold fire once J3 is above them.
+            robot.transform.position = new Vector3(0, 8, 0);
+            Game.Run(1);
+            int health = J3.health;
+            Game.Run(1);
+            Assert.Equal(health, J3.health);
+            robot.transform.position = Vector3.zero;
+        }
 
         int kills = level.enemycount;
         Game.Do("hold Mouse0 2.5");
@@ -74,6 +105,16 @@ public class EnemyTests : GameTest
         Assert.True(shots > 0 && shots % 2 == 0, shots.ToString());
         Assert.True(sentry.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(new[] { sentry.gameObject }, J3.GetEnemyList());
+        LeaveTheList(sentry, robot);
+        if (sentry is SentryGunForMechSimple)
+        {
+            // Off screen, then out of range: the mech walks again.
+            robot.transform.position = new Vector3(0, 0, -50);
+            EngineHost.Step();
+            Assert.True(sentry.GetComponent<CharterScript>().enabled);
+            robot.transform.position = Vector3.zero;
+        }
+        EngineHost.SetVisible(sentry.GetComponent<Renderer>(), true);
 
         if (byMissile)
         {

@@ -57,6 +57,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        public void Destroy() => loaded = false;
+
         public void Show()
         {
             if (!loaded) return;

@@ -179,6 +179,8 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopAllCoroutines() => EngineHost.routines.RemoveAll(c => c.owner == this);
+
         public void Invoke(string method, float time) => EngineHost.invokes.Add((this, method, Time.time + time));
 
         public static void print(object message) => Debug.Log(message);
