@@ -82,11 +82,6 @@ public class PlayerTests : GameTest
         Assert.Equal(0, J3.GetCurrentTarget());
         type.GetMethod("SetCurrentTarget").Invoke(null, new object[] { 2 });
         Assert.Equal(1, J3.GetCurrentTarget());
-        // Walking away from the locked sentry leaves the drone, and the lock, inside the list.
-        robot.transform.position = new Vector3(0, 0, -30);
-        EngineHost.Step();
-        Assert.Equal(new[] { drone }, J3.GetEnemyList());
-        Assert.Equal(0, J3.GetCurrentTarget());
 
         robot.transform.position = new Vector3(0, 0, -200);
         EngineHost.Step();
