@@ -48,20 +48,19 @@ public class EyeBot : MonoBehaviour
     }
 	void OnGUI()
     {
-		// Draws a lock-on marker only while the game is not over, J3.vr is set, the lookAtMesh is
-		// rendered, and J3 is closer than 100 units.
-		if(J3.GmOvr == false && 
-		   J3.vr == true &&
+		// Draws a lock-on marker only while the game is not over, J3.crosshairOn is set, the
+		// lookAtMesh is rendered, and J3 is closer than 100 units.
+		if(J3.gameOver == false && 
+		   J3.crosshairOn == true &&
 		   transform.Find ("lookAtMesh").GetComponent<Renderer> ().isVisible == true &&
 		   Vector3.Distance (this.transform.Find ("lookAtMesh").transform.position, GameObject.Find ("J3").transform.position) < 100)
 		{
 			GUI.color = new Color(1, 1, 1, .8f);
-			Vector3 ebotth = NormalCamera.WorldToScreenPoint(gameObject.transform.position);
-			float ebothud = ebotth.x;
+			Vector3 screenPoint = NormalCamera.WorldToScreenPoint(gameObject.transform.position);
 			
 			// Only the screen x is used; the marker's y is fixed at 60% of the screen height, and
 			// it is drawn at 60x60 pixels regardless of the texture size.
-			GUI.DrawTexture (new Rect (ebothud - LockOnnn.width * 0.15f , Screen.height*0.6f - LockOnnn.height * 0.5f, 60, 60), LockOnnn);		
+			GUI.DrawTexture (new Rect (screenPoint.x - LockOnnn.width * 0.15f , Screen.height*0.6f - LockOnnn.height * 0.5f, 60, 60), LockOnnn);		
 			GUI.color = Color.white;
 		}
 	}

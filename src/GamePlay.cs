@@ -33,7 +33,7 @@ public class GamePlay : MonoBehaviour
     public GameObject[] LockedLevels;
     public GameObject[] HelpGameObjects;
     public GameObject UIcanvas;
-    int abc;
+    int levelNumber;
     public GameObject[] AdsResult;
     AudioSource[] allAudioSources;
     public GameObject AdPannel;
@@ -44,14 +44,14 @@ public class GamePlay : MonoBehaviour
       
         players[PlayerPrefs.GetInt("SelectedVehicle")].SetActive(true);
         playersCameras[PlayerPrefs.GetInt("SelectedVehicle")].SetActive(true);
-        // "Level" holds a 1-based number as text; if it doesn't parse, abc stays 0 and no mission
-        // or start position is used.
-        int.TryParse(PlayerPrefs.GetString("Level"), out abc);
+        // "Level" holds a 1-based number as text; if it doesn't parse, levelNumber stays 0 and no
+        // mission or start position is used.
+        int.TryParse(PlayerPrefs.GetString("Level"), out levelNumber);
         for (int i = 0; i < missions.Length; i++)
         {
             // Level N uses index N-1, so "3" activates missions[2] and moves the vehicle to
             // LevelPositions[2].
-            if (abc == i + 1)
+            if (levelNumber == i + 1)
             {
                 players[PlayerPrefs.GetInt("SelectedVehicle")].transform.position = LevelPositions[i].transform.position;          
                 players[PlayerPrefs.GetInt("SelectedVehicle")].transform.rotation= LevelPositions[i].transform.rotation;
@@ -75,7 +75,7 @@ public class GamePlay : MonoBehaviour
         {
             transform.GetComponent<AudioSource>().mute = false;
         }
-       if(abc<5)
+       if(levelNumber<5)
         {
         }
         
@@ -101,13 +101,13 @@ public class GamePlay : MonoBehaviour
     }
     public void crossImgOnOf()
     {
-        J3.vr = true;
+        J3.crosshairOn = true;
         GameObject.Find("Main Camera").GetComponent<RadarSystem>().enabled = true;
     }
     public void Pause()
     {
         StopAllAudio();
-        J3.vr = false;
+        J3.crosshairOn = false;
         // Resume hides this same fourth child of the UI-tagged object again.
         GameObject.FindGameObjectWithTag("UI").transform.GetChild(3).gameObject.SetActive(true);
         HealthBar.SetActive(false);
@@ -266,7 +266,7 @@ public class GamePlay : MonoBehaviour
             ADManager.GameplayAd();
             J3.missleAmmo += 6;
             print(J3.missleAmmo);
-            J3.m = true;
+            J3.missileOffer = true;
             AdsResult[2].SetActive(false);
             AdsResult[2].SetActive(true);
         }
@@ -282,7 +282,7 @@ public class GamePlay : MonoBehaviour
         {
             ADManager.GameplayAd();
             J3.ammo += 150;
-            J3.b = true;
+            J3.ammoOffer = true;
             AdsResult[2].SetActive(false);
             AdsResult[2].SetActive(true);
         }
@@ -298,7 +298,7 @@ public class GamePlay : MonoBehaviour
         {
             ADManager.GameplayAd();
             J3.health += 200;
-            J3.h = true;
+            J3.healthOffer = true;
             AdsResult[2].SetActive(false);
             AdsResult[2].SetActive(true);
         }

@@ -47,9 +47,9 @@ public class J4 : MonoBehaviour{
 	public GameObject ammoadpanel;
 	public GameObject missileadpanel;
 	public GameObject controls;
-	private bool h = true;
-	private bool b = true;
-	private bool m = true;
+	private bool healthOffer = true;
+	private bool ammoOffer = true;
+	private bool missileOffer = true;
 	private AudioSource[] allAudioSources;
 	private static int currentTarget { get { return J3.currentTarget; } set { J3.currentTarget = value; } }
 	private static List<GameObject> enemys = J3.GetEnemyList();
@@ -59,9 +59,9 @@ public class J4 : MonoBehaviour{
 		health = 400;
 		ammo = 1000;
 		missleAmmo = 8;
-		h = true;
-		b = true;
-		m = true;
+		healthOffer = true;
+		ammoOffer = true;
+		missileOffer = true;
 		CFScreen.lockCursor = true;
 		GameObject.Find ("particleJetpackPrefab").GetComponent<Renderer> ().enabled = false;
 	}
@@ -258,21 +258,21 @@ public class J4 : MonoBehaviour{
 		} 
 		// 0.005 maps 200 health to a full bar, so the health offer opens at 50 or less.
 		healthimage.fillAmount = (float)(0.005 * health);
-		if (healthimage.fillAmount <= 0.25 && h == true) {
+		if (healthimage.fillAmount <= 0.25 && healthOffer == true) {
 			Time.timeScale = 0;		//Time stop
 			adPannel.SetActive (true);
-			h = false;
+			healthOffer = false;
 		}
-		if (ammo <= 10 && b == true) { 
+		if (ammo <= 10 && ammoOffer == true) { 
 			Time.timeScale = 0;
 			ammoadpanel.SetActive (true);
-			b= false;
+			ammoOffer= false;
 		}
 		// Warns at four missiles, enough for two volleys.
-		if (missleAmmo <= 4 && m == true) {
+		if (missleAmmo <= 4 && missileOffer == true) {
 			Time.timeScale = 0;
 			missileadpanel.SetActive (true);
-			m = false;
+			missileOffer = false;
 		}
 	}
 
@@ -301,10 +301,10 @@ public class J4 : MonoBehaviour{
 			AdsResult [0].SetActive (false);
 			AdsResult [0].SetActive (true);
 		} else {
-			// The reward goes in before the next clamp. Setting h back to true lets the low-health
-			// offer open again.
+			// The reward goes in before the next clamp. Setting healthOffer back to true lets the
+			// low-health offer open again.
 			health = (health + 150);
-			h = true;
+			healthOffer = true;
 			AdsResult [2].SetActive (false);
 			AdsResult [2].SetActive (true);
 		}
@@ -315,7 +315,7 @@ public class J4 : MonoBehaviour{
 			AdsResult [0].SetActive (true);
 		} else {
 			ammo =(ammo + 150);
-			b= true;
+			ammoOffer= true;
 			AdsResult [2].SetActive (false);
 			AdsResult [2].SetActive (true);
 		}
@@ -328,7 +328,7 @@ public class J4 : MonoBehaviour{
 			// Six missiles is three paired volleys.
 			missleAmmo =(missleAmmo + 6);
 			print(missleAmmo);
-			m= true;
+			missileOffer= true;
 			AdsResult [2].SetActive (false);
 			AdsResult [2].SetActive (true);
 		}

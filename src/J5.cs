@@ -61,7 +61,7 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
   /// One-shot flags for the health, ammo and missile offers. Each offer can show once, and the
   /// matching WatchAd handler sets the flag again.
   /// </summary>
-  bool h,b,m;
+  bool healthOffer, ammoOffer, missileOffer;
   private AudioSource[] allAudioSources;
 	//*************************************
 	void Start()
@@ -70,9 +70,9 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
 		health = 400;//set health to default
 		ammo = 1000;//set ammo to default
 		missleAmmo = 6;
-		h = true;
-		b = true;
-		m = true;
+		healthOffer = true;
+		ammoOffer = true;
+		missileOffer = true;
 		ControlFreak2.CFScreen.lockCursor = true;//lock cursor
 		GameObject.Find("particleJetpackPrefab").GetComponent<Renderer>().enabled = false;	//make sure all flames are hiden at the start			
 	}		
@@ -123,21 +123,21 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
 		// This maps 200 health to a full bar. At 50 health the fill is 0.25, which pauses play and
 		// shows the offer.
 		healthimage.fillAmount = (float)(0.005 * health);
-		if (healthimage.fillAmount <= 0.25 && h == true){
+		if (healthimage.fillAmount <= 0.25 && healthOffer == true){
 		    // Pauses play until ok() sets timeScale back to 1.
 		    Time.timeScale = 0;
 			adPannel.SetActive(true);
-			h = false;
+			healthOffer = false;
 		}
-	    if (ammo <= 10 && b == true){
+	    if (ammo <= 10 && ammoOffer == true){
 		    Time.timeScale = 0;
 			ammoadpanel.SetActive(true);
-			b = false;
+			ammoOffer = false;
 		}
-        if (missleAmmo <= 4 && m == true){
+        if (missleAmmo <= 4 && missileOffer == true){
 		    Time.timeScale = 0;
 			missileadpanel.SetActive(true);
-			m = false;
+			missileOffer = false;
 		}
 	}
 		void WinCondition()
@@ -447,7 +447,7 @@ AdsResult[0].SetActive(true);
 		} else {
 			// Sets the health offer flag again, so the offer can show once more.
 			health = health + 150;
-			h = true;
+			healthOffer = true;
 	AdsResult[2].SetActive(false);
     AdsResult[2].SetActive(true);
 		}
@@ -461,7 +461,7 @@ AdsResult[0].SetActive(false);
 AdsResult[0].SetActive(true);
 		} else {
 			ammo = ammo + 150;
-			b = true; 
+			ammoOffer = true; 
 	AdsResult[2].SetActive(false);
     AdsResult[2].SetActive(true);
 		}
@@ -476,7 +476,7 @@ AdsResult[0].SetActive(true);
 		} else {
 			missleAmmo = missleAmmo + 6;
 			print(missleAmmo);
-			m = true;	AdsResult[2].SetActive(false);
+			missileOffer = true;	AdsResult[2].SetActive(false);
     AdsResult[2].SetActive(true);
 		}
 	}

@@ -57,7 +57,7 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
   public GameObject ammoadpanel;
   public GameObject missileadpanel;
   public GameObject controls;
-  bool h,b,m;
+  bool healthOffer, ammoOffer, missileOffer;
   private AudioSource[] allAudioSources;
 	//*************************************
 	void Start()
@@ -66,9 +66,9 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
 		health = 400;//set health to default
 		ammo = 1000;//set ammo to default
 		missleAmmo = 6;
-		h = true;
-		b = true;
-		m = true;
+		healthOffer = true;
+		ammoOffer = true;
+		missileOffer = true;
 		ControlFreak2.CFScreen.lockCursor = true;//lock cursor
 		GameObject.Find("particleJetpackPrefab").GetComponent<Renderer>().enabled = false;	//make sure all flames are hiden at the start			
 	}		
@@ -115,22 +115,22 @@ private	bool rotationOverride; // used to stop the rotation when the actor is ha
 			
 		// 200 health gives a full bar, and 50 health gives 0.25, which triggers the health offer.
 		healthimage.fillAmount = (float)(0.005 * health);
-		if (healthimage.fillAmount <= 0.25 && h == true){
+		if (healthimage.fillAmount <= 0.25 && healthOffer == true){
 		    // Stays paused until ok() sets timeScale back to 1.
 		    Time.timeScale = 0;
 			adPannel.SetActive(true);
-			h = false;
+			healthOffer = false;
 		}
 	    // Each offer shows once until its WatchAd handler sets the flag again.
-	    if (ammo <= 10 && b == true){
+	    if (ammo <= 10 && ammoOffer == true){
 		    Time.timeScale = 0;
 			ammoadpanel.SetActive(true);
-			b = false;
+			ammoOffer = false;
 		}
-        if (missleAmmo <= 4 && m == true){
+        if (missleAmmo <= 4 && missileOffer == true){
 		    Time.timeScale = 0;
 			missileadpanel.SetActive(true);
-			m = false;
+			missileOffer = false;
 		}
 	}
 		void WinCondition()
@@ -428,7 +428,7 @@ AdsResult[0].SetActive(false);
 AdsResult[0].SetActive(true);
 		} else {
 			health = health + 150;
-			h = true;
+			healthOffer = true;
 	AdsResult[2].SetActive(false);
     AdsResult[2].SetActive(true);
 		}
@@ -443,7 +443,7 @@ AdsResult[0].SetActive(false);
 AdsResult[0].SetActive(true);
 		} else {
 			ammo = ammo + 150;
-			b = true; 
+			ammoOffer = true; 
 	AdsResult[2].SetActive(false);
     AdsResult[2].SetActive(true);
 		}
@@ -458,7 +458,7 @@ AdsResult[0].SetActive(true);
 		} else {
 			missleAmmo = missleAmmo + 6;
 			print(missleAmmo);
-			m = true;
+			missileOffer = true;
 	AdsResult[2].SetActive(false);
     AdsResult[2].SetActive(true);	}
 	}

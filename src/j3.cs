@@ -49,30 +49,30 @@ public class J3 : MonoBehaviour{
 	public GameObject ammoadpanel;
 	public GameObject missileadpanel;
 	public GameObject controls;
-	public static bool h = true;
-	public static bool b = true;
-	public static bool m = true;
-	public static bool GmOvr = false;
+	public static bool healthOffer = true;
+	public static bool ammoOffer = true;
+	public static bool missileOffer = true;
+	public static bool gameOver = false;
 	public GameObject Shell;
 	public Transform ShellSpawn;
 	public GameObject MissileLoad;
 	private AudioSource[] allAudioSources;
 	internal static int currentTarget = 0;
 	private static List<GameObject> enemys = new List<GameObject>();
-	public static bool vr = false;
+	public static bool crosshairOn = false;
 
 	// Use this for initialization
 	void Start() {
 		// Statics survive a scene reload, so each counter and flag is put back here or the next
 		// run starts with the last run's values.
-		GmOvr = false;
-		vr = false;
+		gameOver = false;
+		crosshairOn = false;
 		health = 400;
 		ammo =1000;
 		missleAmmo = 8;
-		h = true;
-		b = true;
-		m = true;
+		healthOffer = true;
+		ammoOffer = true;
+		missileOffer = true;
 		CFScreen.lockCursor = true;
 	}
 
@@ -82,8 +82,8 @@ public class J3 : MonoBehaviour{
 		healthbar.SetActive (false);
 		GameObject.Find ("Main Camera").GetComponent<RadarSystem>().enabled = false;
 		StopAllAudio();
-		GmOvr = true;
-		vr = false; 
+		gameOver = true;
+		crosshairOn = false; 
 		// Time.timeScale 0 freezes physics and time-scaled motion, but Update and OnGUI still run
 		// while the failure panel is up.
 		Time.timeScale = 0;
@@ -331,28 +331,28 @@ public class J3 : MonoBehaviour{
 		healthimage.fillAmount = (float)(0.005 * health);
 		// Each flag lets its panel open only once, until Start or the matching reward turns it
 		// back on. Otherwise the game would pause again every frame.
-		if (healthimage.fillAmount <= 0.25 && h == true) {
+		if (healthimage.fillAmount <= 0.25 && healthOffer == true) {
 			Time.timeScale = 0;		//Time stop
-			// vr turns on the centre crosshair in OnGUI while an offer panel is open.
-			vr = true;
+			// crosshairOn turns on the centre crosshair in OnGUI while an offer panel is open.
+			crosshairOn = true;
 			adPannel.SetActive (true);
 			controls.SetActive (false);
-			h = false;
+			healthOffer = false;
 		}
-		if (ammo <= 10 && b == true) { 
+		if (ammo <= 10 && ammoOffer == true) { 
 			Time.timeScale = 0;
-			vr = true;
+			crosshairOn = true;
 			ammoadpanel.SetActive (true);
 			controls.SetActive (false);
-			b= false;
+			ammoOffer= false;
 		}
 		// Gives a warning at two missiles, enough for a single volley.
-		if (missleAmmo <= 2 && m == true) {
+		if (missleAmmo <= 2 && missileOffer == true) {
 			Time.timeScale = 0;
-			vr = true;
+			crosshairOn = true;
 			missileadpanel.SetActive (true);
 			controls.SetActive (false);
-			m = false;
+			missileOffer = false;
 		}
 	}
 
@@ -390,7 +390,7 @@ public class J3 : MonoBehaviour{
 	}
 	void OnGUI()
 	{
-		if ((NormalCamera) && (vr) && (NormalCamera.GetComponent<Camera>().enabled) && (CrosshairImg)) {
+		if ((NormalCamera) && (crosshairOn) && (NormalCamera.GetComponent<Camera>().enabled) && (CrosshairImg)) {
 			GUI.color = new Color (1, 1, 1, 0.8f);
 			GUI.DrawTexture (new Rect (Screen.width * 0.5f - CrosshairImg.width * 0.5f, Screen.height * 0.5f - CrosshairImg.height * 0.5f, CrosshairImg.width, CrosshairImg.height), CrosshairImg);
 			GUI.color = Color.white;

@@ -9,7 +9,7 @@ public class rotateenemy : MonoBehaviour {
 	}
 
 	void Update () {
-		if (J3.GmOvr == false) {
+		if (J3.gameOver == false) {
 		if(Vector3.Distance(transform.position, Player.transform.position) <= 120)
 			{
 

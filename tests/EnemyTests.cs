@@ -140,10 +140,10 @@ public class EnemyTests : GameTest
         Transform near = Obj("near", new Vector3(0, 0, 100)).transform, far = Obj("far", new Vector3(0, 0, 130)).transform;
         Add<rotateenemy>(near.gameObject);
         Add<rotateenemy>(far.gameObject);
-        J3.GmOvr = true;
+        J3.gameOver = true;
         Run(1);
         Assert.Equal(180, Aim(near, robot), 1);
-        J3.GmOvr = false;
+        J3.gameOver = false;
         Run(3);
         Assert.True(Aim(near, robot) < 10);
         Assert.Equal(180, Aim(far, robot), 1);

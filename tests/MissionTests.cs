@@ -51,7 +51,7 @@ public class MissionTests : GameTest
         Click("GamePlay.Pause");
         Assert.False(robot.GetComponent<AudioSource>().isPlaying);
         Assert.True(pauseMenu.activeSelf);
-        Assert.False(game.HealthBar.activeSelf || game.Controls.activeSelf || J3.vr);
+        Assert.False(game.HealthBar.activeSelf || game.Controls.activeSelf || J3.crosshairOn);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, Shown("Unity ad shown: video"));
         Assert.Equal(2, Shown("Google banner shown: BottomRight Banner"));
@@ -138,7 +138,7 @@ public class MissionTests : GameTest
         Mission();
         GamePlay game = Script<GamePlay>();
         System.Func<int> count = () => reward.Contains("Missiles") ? J3.missleAmmo : reward.Contains("Bullets") ? J3.ammo : J3.health;
-        J3.h = J3.b = J3.m = false;
+        J3.healthOffer = J3.ammoOffer = J3.missileOffer = false;
         Application.internetReachability = NetworkReachability.NotReachable;
         Click("GamePlay." + reward);
         Assert.True(game.AdsResult[0].activeSelf);
@@ -148,7 +148,7 @@ public class MissionTests : GameTest
         Assert.Equal(start + gain, count());
         Assert.True(game.AdsResult[2].activeSelf);
         Assert.Equal(1, Shown("Unity ad shown: video"));
-        Assert.True(reward.Contains("Missiles") ? J3.m : reward.Contains("Bullets") ? J3.b : J3.h);
+        Assert.True(reward.Contains("Missiles") ? J3.missileOffer : reward.Contains("Bullets") ? J3.ammoOffer : J3.healthOffer);
     }
 
     [Fact]
@@ -158,7 +158,7 @@ public class MissionTests : GameTest
         EngineHost.Step();
         Assert.Empty(EngineHost.Drawn);
         Click("GamePlay.crossImgOnOf");
-        Assert.True(J3.vr);
+        Assert.True(J3.crosshairOn);
         Assert.True(Find("Main Camera").GetComponent<RadarSystem>().enabled);
         Assert.Contains(EngineHost.Drawn, d => d.rect.x == 960 - 32 && d.rect.y == 540 - 32 && d.rect.width == 64);
         Assert.Contains(EngineHost.Drawn, d => d.rect.width == 60 && d.rect.y == 1080 * 0.6f - 32);

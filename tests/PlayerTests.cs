@@ -230,7 +230,7 @@ public class PlayerTests : GameTest
         Assert.True(Find("UI").transform.Find("FailedPanel").gameObject.activeSelf);
         Assert.False(game.Controls.activeSelf || CFScreen.lockCursor);
         Assert.Equal(type == typeof(J3) ? 0 : 1, Time.timeScale);
-        if (type == typeof(J3)) Assert.True(J3.GmOvr && Shown("Google banner shown: BottomRight Banner") == banners + 1);
+        if (type == typeof(J3)) Assert.True(J3.gameOver && Shown("Google banner shown: BottomRight Banner") == banners + 1);
     }
 
     [Theory]
