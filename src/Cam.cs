@@ -118,14 +118,14 @@ public class Cam : MonoBehaviour
     {
         DontDestroyOnLoad(allGui);
     }
-    void ControlsIconVIsibility(bool visible)
+    void ControlsIconVisibility(bool visible)
     {
         menuControls.GetComponent<GUITexture>().enabled = visible;
         // A negative scale together with a full-screen pixelInset makes the texture fill the
         // screen regardless of resolution.
         Vector3 scaleChange = new Vector3(-.05f, -.05f, 0);
         menuControls.transform.localScale = scaleChange;
-        Rect insetRect = new Rect(0, 0,(float) Screen.width, (float)Screen.height);
+        Rect insetRect = new Rect(0, 0, Screen.width, Screen.height);
        	menuControls.pixelInset = insetRect;
     }
     void MainMenuIconVisibility(bool visible)
@@ -151,12 +151,8 @@ public class Cam : MonoBehaviour
         // that is 160x135 pixels.
         Rect insetRect = new Rect(0, 0, Screen.width / 12, Screen.height / 8);
         bullet.pixelInset = insetRect;
-
-        Rect insetRect1 = new Rect(0, 0,Screen.width / 12, Screen.height / 8);
-        health.pixelInset = insetRect1;
-
-        Rect insetRect2 = new Rect(0, 0,Screen.width / 12, Screen.height / 8);
-        missle.pixelInset = insetRect2;
+        health.pixelInset = insetRect;
+        missle.pixelInset = insetRect;
             if (gameState == "play")
             {
 				if(GameObject.Find("J3") != null)
@@ -212,7 +208,7 @@ public class Cam : MonoBehaviour
 		if(gameState == "mainMenu")
 		{
 			MainMenuIconVisibility(true);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			GamePlayIconVisibility(false);
 			WinCondition (false);
 			MakeSelection (false);
@@ -225,7 +221,7 @@ public class Cam : MonoBehaviour
 			{
 				gameState = "mainMenu";
 			}
-			ControlsIconVIsibility(true);
+			ControlsIconVisibility(true);
 			MainMenuIconVisibility(false);
 			GamePlayIconVisibility(false);
 			WinCondition(false);
@@ -235,7 +231,7 @@ public class Cam : MonoBehaviour
 		{
 			GamePlayIconVisibility(true);
 			MainMenuIconVisibility(false);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			MakeSelection(false);	
 			WinCondition(false);
 			if(ControlFreak2.CF2Input.GetKey(KeyCode.Escape))
@@ -259,14 +255,14 @@ public class Cam : MonoBehaviour
 			cityAudio.GetComponent<AudioSource>().Stop();
 			GamePlayIconVisibility(false);
 			MainMenuIconVisibility(false);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			WinCondition(true);		
         }
 		else if(gameState == "victory")
 		{
             GamePlayIconVisibility(false);
 			MainMenuIconVisibility(false);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			WinCondition(true);
         }
     }

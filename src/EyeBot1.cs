@@ -162,8 +162,7 @@ public class EyeBot1 : MonoBehaviour
         if (fireRate > 1)
         {
             fireRate = 0;
-            GameObject bul;
-            bul = (GameObject)Instantiate(bullet, transform.Find("bulletSpawn").transform.position, transform.Find("bulletSpawn").transform.rotation);
+            GameObject bul = Instantiate(bullet, transform.Find("bulletSpawn").transform.position, transform.Find("bulletSpawn").transform.rotation);
             bul.tag = "bulletEnemy";
             bul.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
         }
@@ -189,12 +188,9 @@ public class EyeBot1 : MonoBehaviour
 
     void MakeCursor()
     {
-        GameObject cameraCursor;
         //spawn lock-on sprite on enemy model
-        cameraCursor = (GameObject)Instantiate(lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
-        cameraCursor.GetComponent<LockOnn>().SetTarget(this.gameObject);
-        //get cursor object
-        lockOnCursor = cameraCursor;
+        lockOnCursor = Instantiate(lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
+        lockOnCursor.GetComponent<LockOnn>().SetTarget(this.gameObject);
         isTarget = true;
         hasLockOn = true;
     }

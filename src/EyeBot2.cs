@@ -39,7 +39,6 @@ public class EyeBot2 : MonoBehaviour
 
     public EyeBot2()
 	{
-		this.hit = hit;
 		this.theSpeed = 2f;
 		this.health = 30;
 		this.currentNode = 1;
@@ -233,9 +232,9 @@ public class EyeBot2 : MonoBehaviour
 			this.fireRate = 0f;
 			// The bullet spawn point is found by child name "bulletSpawn", which must exist under
 			// this object.
-			GameObject theObject = (GameObject)UnityEngine.Object.Instantiate(this.bullet, base.transform.Find("bulletSpawn").transform.position, base.transform.Find("bulletSpawn").transform.rotation);
-			theObject.tag = "bulletEnemy";
-			theObject.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
+			GameObject bul = Instantiate(this.bullet, base.transform.Find("bulletSpawn").transform.position, base.transform.Find("bulletSpawn").transform.rotation);
+			bul.tag = "bulletEnemy";
+			bul.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
 		}
 	}
 
@@ -268,9 +267,8 @@ public class EyeBot2 : MonoBehaviour
     private void MakeCursor() 
     {
         // The cursor is spawned at the main camera's pose; LockOnn is given this bot to follow.
-        GameObject theObject = (GameObject)UnityEngine.Object.Instantiate(this.lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
-        theObject.GetComponent<LockOnn>().SetTarget(base.gameObject);
-        this.lockOnCursor = theObject;
+        this.lockOnCursor = Instantiate(this.lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
+        this.lockOnCursor.GetComponent<LockOnn>().SetTarget(base.gameObject);
         this.isTarget = true;
         this.hasLockOn = true;
     }

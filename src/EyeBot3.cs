@@ -34,7 +34,6 @@ public class EyeBot3 : MonoBehaviour
 
     public EyeBot3()
 	{
-		this.hit = hit;
 		this.theSpeed = 10f;
 		this.health = 30;
 		this.currentNode = 1;
@@ -195,12 +194,12 @@ public class EyeBot3 : MonoBehaviour
 			this.fireRate = 0f;
 			// Both guns share one timer, so the right and left shots always leave together from
 			// bulletSpawnR and bulletSpawnL.
-			GameObject theObject = (GameObject)UnityEngine.Object.Instantiate(this.bullet, base.transform.Find("bulletSpawnR").transform.position, base.transform.Find("bulletSpawnR").transform.rotation);
-			theObject.tag = "bulletEnemy";
-			theObject.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
-            GameObject theObject2 = (GameObject)UnityEngine.Object.Instantiate(this.bullet, base.transform.Find("bulletSpawnL").transform.position, base.transform.Find("bulletSpawnL").transform.rotation);
-            theObject2.tag = "bulletEnemy";
-            theObject2.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
+			GameObject bulletGoR = Instantiate(this.bullet, base.transform.Find("bulletSpawnR").transform.position, base.transform.Find("bulletSpawnR").transform.rotation);
+			bulletGoR.tag = "bulletEnemy";
+			bulletGoR.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
+            GameObject bulletGoL = Instantiate(this.bullet, base.transform.Find("bulletSpawnL").transform.position, base.transform.Find("bulletSpawnL").transform.rotation);
+            bulletGoL.tag = "bulletEnemy";
+            bulletGoL.GetComponent<Bullet>().SetTarget(GameObject.Find("Bullettarget"));
         }
     }
 
@@ -230,9 +229,8 @@ public class EyeBot3 : MonoBehaviour
     // makes a new cursor for this bot and sets all nescessary booleans
     private void MakeCursor() 
     {
-        GameObject theObject = (GameObject)UnityEngine.Object.Instantiate(this.lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
-        theObject.GetComponent<LockOnn>().SetTarget(base.gameObject);
-        this.lockOnCursor = theObject;
+        this.lockOnCursor = Instantiate(this.lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
+        this.lockOnCursor.GetComponent<LockOnn>().SetTarget(base.gameObject);
         this.isTarget = true;
         this.hasLockOn = true;
     }

@@ -21,7 +21,6 @@ private	GameObject theTarget;
 	public LockOnn () 
 	{
 		//pre start
-		currentScale = currentScale;
 		theSpeed = 25;
 		rotateSpeed = 180;
 		state = "follow";

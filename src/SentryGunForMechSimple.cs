@@ -167,17 +167,15 @@ public class SentryGunForMechSimple : MonoBehaviour
 		fireRate += 1 * (Time.deltaTime * 6);
 		if (fireRate > 1) {
 			fireRate = 0;
-			GameObject s;
-			s = (GameObject)Instantiate (bullet, transform.Find ("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.position
+			GameObject bulletGoR = Instantiate (bullet, transform.Find ("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.position
 				, transform.Find ("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.rotation);
-			s.tag = "bulletEnemy";
+			bulletGoR.tag = "bulletEnemy";
 			// Bullets are aimed at the object named "Bullettarget".
-			s.GetComponent<Bullet> ().SetTarget (GameObject.Find ("Bullettarget"));
-			GameObject a;
-			a = (GameObject)Instantiate (bullet, transform.Find ("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.position
+			bulletGoR.GetComponent<Bullet> ().SetTarget (GameObject.Find ("Bullettarget"));
+			GameObject bulletGoL = Instantiate (bullet, transform.Find ("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.position
 				, transform.Find ("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.rotation);
-			a.tag = "bulletEnemy";
-			a.GetComponent<Bullet> ().SetTarget (GameObject.Find ("Bullettarget"));
+			bulletGoL.tag = "bulletEnemy";
+			bulletGoL.GetComponent<Bullet> ().SetTarget (GameObject.Find ("Bullettarget"));
 		}
 	}
 
@@ -205,9 +203,8 @@ public class SentryGunForMechSimple : MonoBehaviour
 
 	void MakeCursor ()
 	{
-		GameObject cursorr = (GameObject)Instantiate (lockOn, GameObject.FindWithTag ("MainCamera").transform.position, GameObject.FindWithTag ("MainCamera").transform.rotation);
-		cursorr.GetComponent<LockOnn> ().SetTarget (gameObject);
-		lockOnCursor = cursorr;
+		lockOnCursor = Instantiate (lockOn, GameObject.FindWithTag ("MainCamera").transform.position, GameObject.FindWithTag ("MainCamera").transform.rotation);
+		lockOnCursor.GetComponent<LockOnn> ().SetTarget (gameObject);
 
 
 

@@ -39,7 +39,6 @@ public class SentryGuntest : MonoBehaviour
 
 	public SentryGuntest()
 	{
-		hit = hit;
 		theSpeed = 2f;
 		health = 40;
 		currentNode = 1;
@@ -174,10 +173,10 @@ public class SentryGuntest : MonoBehaviour
 		if (fireRate > 1f)
 		{
 			fireRate = 0f;
-			GameObject bulletGoR = (GameObject)Instantiate(bullet, transform.Find("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.position, transform.Find("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.rotation);
+			GameObject bulletGoR = Instantiate(bullet, transform.Find("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.position, transform.Find("lookAtMesh/gunR/gunRBarrel/bulletSpawnR").transform.rotation);
 			bulletGoR.tag = "bulletEnemy";
 			bulletGoR.GetComponent<Bullet>().SetTarget(GameObject.Find("J3.Mesh"));
-			GameObject bulletGoL = (GameObject)Instantiate(bullet, transform.Find("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.position, transform.Find("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.rotation);
+			GameObject bulletGoL = Instantiate(bullet, transform.Find("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.position, transform.Find("lookAtMesh/gunL/gunLBarrel/bulletSpawnL").transform.rotation);
 			bulletGoL.tag = "bulletEnemy";
 			bulletGoL.GetComponent<Bullet>().SetTarget(GameObject.Find("J3.Mesh"));
 		}
@@ -203,11 +202,8 @@ public class SentryGuntest : MonoBehaviour
 
 	private void MakeCursor()
 	{
-		GameObject cursorObject;
-		cursorObject = Instantiate(lockOn
-        , GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation) as GameObject;
-		cursorObject.GetComponent<LockOnn>().SetTarget(gameObject);
-		lockOnCursor = cursorObject;
+		lockOnCursor = Instantiate(lockOn, GameObject.FindWithTag("MainCamera").transform.position, GameObject.FindWithTag("MainCamera").transform.rotation);
+		lockOnCursor.GetComponent<LockOnn>().SetTarget(gameObject);
 		isTarget = true;
 		hasLockOn = true;
 	}
